@@ -18,7 +18,7 @@ public class BonusCurrency : MonoBehaviour {
 	//singleton
 	public static BonusCurrency Instance;
 
-	public static bool isNeedToShow;
+	public static bool isNeedToShow = true;
 
 	public GameObject watchAdButton;
 	public GameObject successButton;
@@ -115,6 +115,7 @@ public class BonusCurrency : MonoBehaviour {
 		successParticle.Play ();
 		SoundManager.Instance.PlaySound (SoundManager.Instance.bonusPoint);
 		isNeedToShow = false;
+		SaveCurrentTime (DAILY_OFFER_TIME);
 	}
 
 	//show custom amount of currency

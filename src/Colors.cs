@@ -21,3 +21,14 @@ public class Colors : MonoBehaviour
         return new Color(color.r, color.g, color.b, a / 255f);
     }
 }
+
+/// <summary>
+/// Colors.Alpha as an extension on Color, on the same 0 to 255 alpha scale.
+/// </summary>
+public static class ColorExtensions
+{
+    public static Color Alpha(this Color color, float a)
+    {
+        return Colors.Alpha(color, a);
+    }
+}

@@ -29,7 +29,7 @@ public class End : MonoBehaviour {
 			PinManager.Instance.SetAllFixed();
 		}
 
-		StartCoroutine(Actions.DoShake(cameraOb, 0.2f, 0.2f, 1));
+		StartCoroutine(Action2.DoShake(cameraOb, 0.2f, 0.2f));
 
 		PinManager.Instance.isToMove = false;
 		

@@ -585,7 +585,7 @@ public class Hammer : MonoBehaviour
         PinManager.Instance.canProduce = false;
         this.shadow.SetActive(false);
         LeanTween.pause(base.gameObject.transform.parent.gameObject);
-        base.StartCoroutine(Actions.DoShake(this.cameraOb, 0.2f, 0.2f, 1f));
+        base.StartCoroutine(Action2.DoShake(this.cameraOb, 0.2f, 0.2f));
         PinManager.Instance.isToMove = false;
         this.brokenSprite.transform.localPosition = this.shadow.transform.localPosition;
         if (GameModeManager.GetFinalMode() != FinalGameMode.MIX && !GameModeManager.IsFinalMode(FinalGameMode.SHUFFLE))
@@ -625,7 +625,7 @@ public class Hammer : MonoBehaviour
         this.shadow.SetActive(false);
         LeanTween.pause(base.gameObject.transform.parent.gameObject);
         SoundManager.Instance.PlaySound(SoundManager.Instance.charFail);
-        base.StartCoroutine(Actions.DoShake(this.cameraOb, 0.2f, 0.2f, 1f));
+        base.StartCoroutine(Action2.DoShake(this.cameraOb, 0.2f, 0.2f));
         this.brokenSprite.transform.localPosition = this.shadow.transform.localPosition;
         if (GameModeManager.GetFinalMode() == FinalGameMode.VANISH)
         {

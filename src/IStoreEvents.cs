@@ -40,7 +40,7 @@ public class IStoreEvents : MonoBehaviour
 
     /// <summary>
     /// Restore handlers are attached only on request, and the static flag keeps them from being
-    /// attached twice across instances.
+    /// attached twice across instances. Every request then starts the restore.
     /// </summary>
     public void InitializeRestoreTransactionEvents()
     {
@@ -50,6 +50,7 @@ public class IStoreEvents : MonoBehaviour
             StoreEvents.OnRestoreTransactionsStarted += OnRestoreTransactionsStarted;
             StoreEvents.OnRestoreTransactionsFinished += OnRestoreTransactionsFinished;
         }
+        SoomlaStore.RestoreTransactions();
     }
 
     /// <summary>

@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using com.ralvetro.services.Ads;
-using com.ralvetro.services.Currency;
-using Notification;
+using static Notification;
 using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
@@ -385,7 +383,6 @@ public class Manager : MonoBehaviour
     }
     public void DoIncentiveBonus()
     {
-        PurchaseAnim.Instance.GiveCurrency(25);
         BonusCurrency.Instance.ShowCelebration();
     }
     public void PlayIsPressed()
@@ -394,6 +391,13 @@ public class Manager : MonoBehaviour
         Instance.DoPlay();
         Instance.PlayButtonPressed();
 #endif
+    }
+    public void BonusRoundPressed()
+    {
+        GlobalData.isInBonusRound = true;
+        lastBonusRound = GlobalData.GamePassed;
+        bonusButton.SetActive(false);
+        PlayIsPressed();
     }
     public static void ScoreIncreaseEvent()
     {

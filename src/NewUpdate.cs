@@ -71,7 +71,7 @@ public class NewUpdate : MonoBehaviour
     {
         ClosePopUpBox();
         GlobalData.newUpdatePending = false;
-        com.thecyravan.services.PushNotificationService.PushNotificationHandler.ResetVariables();
+        com.ralvetro.services.PushNotificationService.PushNotificationHandler.ResetVariables();
         isNotificationPopUpOpen = false;
     }
 

@@ -2,7 +2,6 @@ using System.Collections;
 
 using System.Collections.Generic;
 using System.Linq;
-using Boomlagoon.JSON;
 using UnityEngine;
 
 /// <summary>
@@ -314,6 +313,14 @@ public class PurchasePage : MonoBehaviour
         fromPurchase = true;
         GlobalData.playFromPurchase = true;
         Navigation.Instance.LoadLevel("GamePlay");
+    }
+
+    /// <summary>
+    /// The remove-ad button: buys the ad removal through the store.
+    /// </summary>
+    public void RemoveAdPressed()
+    {
+        Soomla.Store.StoreInventory.BuyItem(IStoreIDS.REMOVE_AD);
     }
     #endregion
 

@@ -11,21 +11,21 @@ public class RateApp : MonoBehaviour
     public static bool isNeedToShow;
 
     /// <summary>
-    /// Offers a rating at y = RateCount*30+30 games played, so 30, then 60, then 90. Nothing is
-    /// offered once REVIEW_KEY holds a nonzero value.
+    /// Offers a rating at y = RateCount*30+30 games played in the current mode, so 30, then 60,
+    /// then 90. Nothing is offered once REVIEW_KEY holds a nonzero value.
     /// </summary>
     public static bool CheckForReviewApp()
     {
         if (PlayerPrefs.GetInt(REVIEW_KEY) == 0 )
         {
             int y = PlayerPrefs.GetInt("RateCount") * rateInterval + rateInterval;
-            if (PlayerPrefs.GetInt("stat_GamePlayed") >= y)
+            if (PlayerPrefs.GetInt(Stat.GAME_PLAYED + Stat.GetCurrentGameMode()) >= y)
             {
                 // Raised before showing, so the next offer waits for the next multiple of
                 // rateInterval.
                 PlayerPrefs.SetInt("RateCount", (PlayerPrefs.GetInt("RateCount")+1));
 
-                Analytics.AnalyticsService.Report("Rate_Offered");
+                com.ralvetro.services.Analytics.AnalyticsService.Report("Rate_Offered");
                 isNeedToShow = true;
 
                 ShowReview();

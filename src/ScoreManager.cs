@@ -183,7 +183,7 @@ public class ScoreManager : MonoBehaviour {
 
         // Every finished run is reported, not only a new best.
         SocialService.SetScore(score);
-        Analytics.AnalyticsService.ReportScore(score);
+        com.ralvetro.services.Analytics.AnalyticsService.ReportScore(score);
         ScoreBasedAnalytics(score);
         PushNotificationService.PushNotificationHandler.Instance.SetPlayerExpertise(score);
 

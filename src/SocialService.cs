@@ -4,7 +4,6 @@ using UnityEngine;
 using System;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 
 public class SocialService : MonoBehaviour
 {
@@ -16,7 +15,7 @@ public class SocialService : MonoBehaviour
 	private Dictionary<int, string> ACHIEVEMENT_IDS_CLASSIC = new Dictionary<int, string>()
 	{
         { 5, "ACHIEVEMENT_ID_CLASSIC_5" },
-        { 10, "ACHIEVEMENT_ID_CLASSIC_5" },
+        { 10, "ACHIEVEMENT_ID_CLASSIC_10" },
         { 25, "ACHIEVEMENT_ID_CLASSIC_25" },
         { 50, "ACHIEVEMENT_ID_CLASSIC_50" },
         { 100, "ACHIEVEMENT_ID_CLASSIC_100" },

@@ -38,7 +38,9 @@ public class SoundManager : MonoBehaviour
 
 	public void CheckSound()
 	{
-		// The stored value decides, and isSound is rewritten to match it.
+		// The stored values decide, and isSound and isMusic are rewritten to match them; a missing
+		// music key counts as on.
+		isMusic = PlayerPrefs.GetInt(IS_MUSIC, 1) == 1;
 		if (PlayerPrefs.GetInt(IS_SOUND) == 1)
 		{
 			isSound = true;
@@ -77,9 +79,11 @@ public class SoundManager : MonoBehaviour
     public void PlayBGSound()
     {
         // AudioSource.Play restarts a playing clip, so the check keeps music running without a
-        // jump back to the start.
-        if (bgSound1 && !bgSound1.isPlaying)
+        // jump back to the start. With music off it is paused instead.
+        if (bgSound1 && !bgSound1.isPlaying && isMusic)
             bgSound1.Play();
+        else if (bgSound1 && !isMusic)
+            bgSound1.Pause();
     }
 
     /// <summary>
@@ -171,9 +175,9 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The argument is not read; the new state is returned.
+    /// The new state is returned.
     /// </summary>
-    public bool ToggleSound(bool isSoundOn)
+    public bool ToggleSound()
     {
         if (isSound)
         {
@@ -196,10 +200,9 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The argument is not read. The method flips isMusic, stores 1 or 0 under IS_MUSIC and returns
-    /// the new state.
+    /// The method flips isMusic, stores 1 or 0 under IS_MUSIC and returns the new state.
     /// </summary>
-    public bool ToggleMusic(bool isSoundOn)
+    public bool ToggleMusic()
     {
         if (isMusic)
         {

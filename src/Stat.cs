@@ -158,12 +158,10 @@ public class Stat : MonoBehaviour
 
 	public static string GetTimeSpent ()
 	{
-		// Hours of the TimeSpan wraps at 24, and at a whole hour with zero minutes only seconds
-		// are shown: 3600 seconds reads as 0s.
-		if (GetTotalTime ().Hours >= 1) {
-			if (GetTotalTime ().Minutes >= 1) {
-				return GetTotalTime ().Hours + "h " + GetTotalTime ().Minutes + "m " + GetTotalTime ().Seconds + "s";
-			}
+		// Whole hours are counted from the total, past 24 too, and always come with minutes and
+		// seconds: 3600 seconds reads as 1h 0m 0s.
+		if (GetTotalTime ().TotalHours >= 1) {
+			return (int)GetTotalTime ().TotalHours + "h " + GetTotalTime ().Minutes + "m " + GetTotalTime ().Seconds + "s";
 		}
 
 		if (GetTotalTime ().Minutes >= 1) {

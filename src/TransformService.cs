@@ -174,12 +174,11 @@ public class TransformService : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// deltaTime is already the 0..1 progress, so this divides it by duration a second time. Here
-	/// progress equals the real progress only when duration is 1.
+	/// deltaTime is already the 0..1 progress, so it is used as it is.
 	/// </summary>
 	private void Shake(){
 
-		float progress = (deltaTime / duration); // 0 -> 1
+		float progress = deltaTime; // 0 -> 1
 		// progress2 stays at 1 while progress is at most 0.5, then falls linearly to 0 at progress
 		// 1. At progress 0.75, 2*0.75-1 = 0.5, so the amplitude is 0.5.
 		float progress2 = 1 - Mathf.Clamp( 2*progress - 1, 0, 1); // 1 -> 0 -> 1

@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The home screen's labels: the currency balance (and its shadow, which PurchaseAnim counts on),
+/// the best score and the last score of the current mode.
+/// </summary>
+public class ScoreHandler : MonoBehaviour {
+
+	public static ScoreHandler Instance;
+
+	public Text star, starShadow, highScore, score;
+
+	void Awake () {
+		Instance = this;
+	}
+
+	void Start () {
+		star.text = "" + IStore.GetBalance ("vc");
+		starShadow.text = star.text;
+		highScore.text = Stat.GetBestScore ();
+		score.text = "" + ScoreManager.GetLastScore ();
+	}
+}
