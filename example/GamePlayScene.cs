@@ -312,6 +312,9 @@ public static class GamePlayScene
         notification.UIRateImage = Picture("RateImage", popUp);
         notification.UIRevivalImage = Picture("RevivalImage", popUp);
         notification.UICoinRevivalImage = Picture("CoinRevivalImage", popUp);
+        // The revival offers' rings (Revival): they drain over five seconds, then close the popup.
+        notification.UIRevivalImage.AddComponent<Revival>().full = With<Image>("RevivalRing", notification.UIRevivalImage);
+        notification.UICoinRevivalImage.AddComponent<Revival>().full = With<Image>("CoinRevivalRing", notification.UICoinRevivalImage);
         notification.UISuccessImage = Picture("SuccessImage", popUp);
         notification.UIQuestImage = Picture("QuestImage", popUp);
         notification.UIErrorImage = Picture("ErrorImage", popUp);
@@ -320,6 +323,13 @@ public static class GamePlayScene
         notification.UIWowImage = Picture("WowImage", popUp);
         notification.UIExitImage = Picture("ExitImage", popUp);
         notification.UITimeUp = Picture("TimeUpImage", popUp);
+        // The pause menu on the pause image: the sound and music on/off pairs and the exit button.
+        PauseButtons pauseButtons = notification.UIPAUSEImage.AddComponent<PauseButtons>();
+        pauseButtons.soundOnButton = Button("SoundOnButton", notification.UIPAUSEImage);
+        pauseButtons.soundOffButton = Button("SoundOffButton", notification.UIPAUSEImage);
+        pauseButtons.musicOnButton = Button("MusicOnButton", notification.UIPAUSEImage);
+        pauseButtons.musicOffButton = Button("MusicOffButton", notification.UIPAUSEImage);
+        Button("ExitButton", notification.UIPAUSEImage);
         notification.UIPopUpTitle = Label("PopUpTitle", popUp, "");
         notification.UIPopUpDescription = Label("PopUpDescription", popUp, "");
         string[] buttonNames = { "Button0", "Button1", "Button2", "Button3" };

@@ -193,8 +193,9 @@ public static class Program
 
         foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
         {
+            // Static handlers too: SocialService's ShowLeaderBoard, ShowAchievement and LogOut.
             IEnumerable<MethodInfo> methods = script.GetType()
-                .GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
                 .Where(m => m.Name == methodName)
                 // A string parameter takes any word, so it is tried last.
                 .OrderBy(m => m.GetParameters().Any(p => p.ParameterType == typeof(string)) ? 1 : 0);
@@ -365,6 +366,29 @@ public static class Program
             foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 Console.WriteLine("    " + field.Name + " = " + FormatValue(field.GetValue(script)));
+            }
+        }
+        // Its active children where they stand (PinManager's: the items on the lane).
+        List<string> children = new List<string>();
+        foreach (Transform child in t)
+        {
+            if (child.gameObject.activeSelf)
+            {
+                children.Add(child.name + " " + FormatValue(child.position));
+            }
+        }
+        if (children.Count > 0)
+        {
+            Console.WriteLine("  active children: " + string.Join(", ", children));
+        }
+        // The engine's players (Animation, AudioSource): whether one is playing, and a sound's volume.
+        foreach (Behaviour player in go.GetComponents<Behaviour>().Where(b => !(b is MonoBehaviour)))
+        {
+            PropertyInfo playing = player.GetType().GetProperty("isPlaying");
+            if (playing != null)
+            {
+                Console.WriteLine("  " + player.GetType().Name + " isPlaying " + playing.GetValue(player)
+                    + (player is AudioSource ? ", volume " + FormatValue(((AudioSource)player).volume) : ""));
             }
         }
     }

@@ -126,7 +126,7 @@ public class Manager : MonoBehaviour
         }
 #endif
 
-        if (!takeRevival)
+        if (!takeRevival && !GlobalData.playFromPurchase)
         {
             Instance.DoReset();
         }

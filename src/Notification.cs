@@ -405,6 +405,7 @@ public class Notification : MonoBehaviour {
 					ClosePopUp((isClosed)=>{
 						isClicked = false;
 						questPending = true;
+						QuestService.GiveQuestReward();
 					});
 					break;
 				case TYPE.ERROR:

@@ -20,12 +20,19 @@ public class Permission : MonoBehaviour
 
     void Start ()
     {
-        // Subscribed in Start and never removed; a destroyed instance would still receive these
-        // events.
+        // Subscribed in Start and removed in OnDestroy, so a scene reloaded after a run does not
+        // share once more for each earlier instance.
         NativeActivity.OnPermissionGranted += OnPermissionGranted;
         NativeActivity.OnPermissionDeniedOnce += OnPermissionDeniedOnce;
         NativeActivity.OnPermissionDeniedForever += OnPermissionDeniedForever;
 	}
+
+    void OnDestroy ()
+    {
+        NativeActivity.OnPermissionGranted -= OnPermissionGranted;
+        NativeActivity.OnPermissionDeniedOnce -= OnPermissionDeniedOnce;
+        NativeActivity.OnPermissionDeniedForever -= OnPermissionDeniedForever;
+    }
   
 	
     public void OpenPermissionPopup()
