@@ -12,11 +12,6 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
 
-        public Rigidbody attachedRigidbody
-        {
-            get { return gameObject.GetComponentInParent<Rigidbody>(); }
-        }
-
         internal virtual Bounds WorldBounds()
         {
             return new Bounds(transform.position, Vector3.zero);
@@ -34,39 +29,8 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-
-        internal override Bounds WorldBounds()
-        {
-            return new Bounds(transform.position + center, Vector3.one * radius * 2f);
-        }
-    }
-
-    public class Collider2D : Behaviour
-    {
-        public bool isTrigger;
-        public Vector2 offset;
-
-        internal virtual Bounds WorldBounds()
-        {
-            Vector3 p = transform.position;
-            return new Bounds(new Vector3(p.x + offset.x, p.y + offset.y, 0), Vector3.zero);
-        }
-    }
-
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
-
-        internal override Bounds WorldBounds()
-        {
-            Vector3 p = transform.position;
-            return new Bounds(new Vector3(p.x + offset.x, p.y + offset.y, 0), new Vector3(size.x, size.y, 1));
-        }
-    }
+    /// <summary>No scene holds a 2D collider, so none ever touches another.</summary>
+    public class Collider2D : Behaviour { }
 
     public struct Bounds
     {
@@ -93,8 +57,6 @@ namespace UnityEngine
     {
         public float mass = 1f;
         public Vector3 velocity;
-        public bool isKinematic;
-        public bool useGravity = true;
     }
 
     public enum ForceMode2D { Force, Impulse }
@@ -142,18 +104,13 @@ namespace UnityEngine
             {
                 foreach (Component c in go.components)
                 {
-                    if (c is Collider col && col.enabled && !c.destroyed || c is Collider2D col2 && col2.enabled && !c.destroyed)
+                    if (c is Collider col && col.enabled && !c.destroyed)
                     {
                         found.Add(c);
                     }
                 }
             }
             return found;
-        }
-
-        private static Bounds BoundsOf(Component c)
-        {
-            return c is Collider col ? col.WorldBounds() : ((Collider2D)c).WorldBounds();
         }
 
         internal static void Step()
@@ -165,11 +122,11 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Component a = colliders[i], b = colliders[j];
-                    if (a.gameObject == b.gameObject || (a is Collider) != (b is Collider))
+                    if (a.gameObject == b.gameObject)
                     {
                         continue;
                     }
-                    if (BoundsOf(a).Intersects(BoundsOf(b)))
+                    if (((Collider)a).WorldBounds().Intersects(((Collider)b).WorldBounds()))
                     {
                         now.Add((a, b));
                     }
@@ -194,7 +151,7 @@ namespace UnityEngine
 
         private static void Notify(Component a, Component b, string phase)
         {
-            string message = a is Collider ? "OnTrigger" + phase : "OnTrigger" + phase + "2D";
+            string message = "OnTrigger" + phase;
             SendTo(a, message, b);
             SendTo(b, message, a);
         }
@@ -228,7 +185,7 @@ namespace UnityEngine
                 Rigidbody2D body = go.GetComponent<Rigidbody2D>();
                 if (body != null && body.angularVelocity != 0)
                 {
-                    go.transform.Rotate(0, 0, body.angularVelocity * step);
+                    go.transform.Rotate(new Vector3(0, 0, body.angularVelocity * step));
                     body.angularVelocity /= 1f + body.angularDrag * step;
                     if (Mathf.Abs(body.angularVelocity) < 0.01f)
                     {
@@ -323,12 +280,6 @@ namespace UnityEngine
             set { materialList[0] = value; }
         }
 
-        public Material sharedMaterial
-        {
-            get { return materialList[0]; }
-            set { materialList[0] = value; }
-        }
-
         public Material[] materials
         {
             get { return materialList; }
@@ -356,7 +307,7 @@ namespace UnityEngine
         public int height;
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3 }
 
     /// <summary>A blank image: there is no renderer, so ReadPixels and Apply store nothing.</summary>
     public class Texture2D : Texture
@@ -428,18 +379,10 @@ namespace UnityEngine
         }
     }
 
-    public class AudioClip : Object
-    {
-        public float length = 1f;
-    }
-
     /// <summary>Keeps whether it plays; nothing is heard.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
-        public bool mute;
         private bool playing;
 
         public bool isPlaying

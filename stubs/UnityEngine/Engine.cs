@@ -14,7 +14,6 @@ namespace UnityEngine
         {
             internal string method;
             internal float due;
-            internal float repeat;
         }
 
         private sealed class PendingDestroy
@@ -268,14 +267,7 @@ namespace UnityEngine
                         {
                             continue;
                         }
-                        if (inv.repeat > 0)
-                        {
-                            inv.due += inv.repeat;
-                        }
-                        else
-                        {
-                            mb.invocations.Remove(inv);
-                        }
+                        mb.invocations.Remove(inv);
                         Send(mb, inv.method);
                     }
                 }

@@ -66,11 +66,6 @@ namespace UnityEngine
             Engine.Refresh(this);
         }
 
-        public bool CompareTag(string other)
-        {
-            return tag == other;
-        }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -107,11 +102,6 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             return components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -152,20 +142,6 @@ namespace UnityEngine
             return Engine.LiveObjects().FirstOrDefault(go => go.name == name);
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            return Engine.LiveObjects().FirstOrDefault(go => go.tag == tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.LiveObjects().Where(go => go.tag == tag).ToArray();
-        }
     }
 
     public class Component : Object
@@ -197,11 +173,6 @@ namespace UnityEngine
         /// <summary>Called once when the component is added to its object (engine components set themselves up here).</summary>
         internal virtual void OnAttached() { }
 
-        public bool CompareTag(string other)
-        {
-            return owner.tag == other;
-        }
-
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();
@@ -215,11 +186,6 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             return owner.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return owner.GetComponentInChildren<T>(includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -254,9 +220,5 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return isEnabled && owner != null && owner.activeInHierarchy; }
-        }
     }
 }

@@ -32,17 +32,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines.ToArray())
-            {
-                if (c.Holds(routine))
-                {
-                    StopCoroutine(c);
-                }
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray())
@@ -54,12 +43,7 @@ namespace UnityEngine
         /// <summary>Calls the method of that name (any visibility) after time seconds of scaled time.</summary>
         public void Invoke(string methodName, float time)
         {
-            invocations.Add(new Engine.Invocation { method = methodName, due = Time.time + time, repeat = -1 });
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            invocations.Add(new Engine.Invocation { method = methodName, due = Time.time + time, repeat = repeatRate });
+            invocations.Add(new Engine.Invocation { method = methodName, due = Time.time + time });
         }
 
         public void CancelInvoke()
@@ -70,11 +54,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             invocations.RemoveAll(i => i.method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return invocations.Exists(i => i.method == methodName);
         }
 
         public static void print(object message)
@@ -95,19 +74,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            seconds = time;
-        }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     /// <summary>A running coroutine: a stack of enumerators (nested IEnumerators run inside it) and what it waits for.</summary>
     public sealed class Coroutine : YieldInstruction
@@ -118,18 +85,12 @@ namespace UnityEngine
         internal bool atEndOfFrame;
         private int resumeFrame;
         private float resumeTime;
-        private float resumeRealTime;
         private Coroutine waitingOn;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
             stack.Push(routine);
-        }
-
-        internal bool Holds(IEnumerator routine)
-        {
-            return stack.Contains(routine);
         }
 
         /// <summary>Whether the coroutine may go on now (endOfFrame: the end-of-frame pass).</summary>
@@ -147,7 +108,7 @@ namespace UnityEngine
             {
                 return waitingOn.done;
             }
-            return Time.frameCount >= resumeFrame && Time.time >= resumeTime && Time.unscaledTime >= resumeRealTime;
+            return Time.frameCount >= resumeFrame && Time.time >= resumeTime;
         }
 
         internal void Step(bool endOfFrame)
@@ -179,14 +140,9 @@ namespace UnityEngine
         {
             resumeFrame = Time.frameCount + 1;
             resumeTime = 0;
-            resumeRealTime = 0;
             if (yielded is WaitForSeconds w)
             {
                 resumeTime = Time.time + w.seconds;
-            }
-            else if (yielded is WaitForSecondsRealtime r)
-            {
-                resumeRealTime = Time.unscaledTime + r.seconds;
             }
             else if (yielded is WaitForEndOfFrame)
             {

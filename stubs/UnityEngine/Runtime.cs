@@ -19,11 +19,6 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount;
 
-        public static float realtimeSinceStartup
-        {
-            get { return unscaledTime; }
-        }
-
         internal static void Reset()
         {
             deltaTime = unscaledDeltaTime = time = unscaledTime = 0;
@@ -33,7 +28,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
+    public enum KeyCode { Escape = 27 }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -41,14 +36,13 @@ namespace UnityEngine
     {
         public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
     }
 
     /// <summary>Input the host sets for one frame.</summary>
     public static class Input
     {
-        private static readonly bool[] down = new bool[3], up = new bool[3], held = new bool[3];
+        private static readonly bool[] down = new bool[3], up = new bool[3];
         private static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
         private static readonly List<Touch> touchList = new List<Touch>();
 
@@ -64,11 +58,6 @@ namespace UnityEngine
             return up[button];
         }
 
-        public static bool GetMouseButton(int button)
-        {
-            return held[button];
-        }
-
         public static bool GetKeyUp(KeyCode key)
         {
             return keysUp.Contains(key);
@@ -77,16 +66,6 @@ namespace UnityEngine
         public static Touch[] touches
         {
             get { return touchList.ToArray(); }
-        }
-
-        public static int touchCount
-        {
-            get { return touchList.Count; }
-        }
-
-        public static Touch GetTouch(int index)
-        {
-            return touchList[index];
         }
 
         internal static void Press(int button, Vector3 position, bool pressed)
@@ -100,7 +79,6 @@ namespace UnityEngine
             {
                 up[button] = true;
             }
-            held[button] = pressed;
         }
 
         internal static void Release(KeyCode key)
@@ -208,11 +186,6 @@ namespace UnityEngine
             Put(key, value);
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
         public static void SetFloat(string key, float value)
         {
             Put(key, value);
@@ -231,12 +204,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            values.Remove(key);
-            Save();
         }
 
         public static void DeleteAll()
@@ -271,11 +238,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.WriteLine(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + message);
         }
 
         public static void LogError(object message)
@@ -314,12 +276,6 @@ namespace UnityEngine
             return assets.TryGetValue(path, out List<Object> list) ? list.OfType<T>().ToArray() : new T[0];
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            int slash = path.LastIndexOf('/');
-            string folder = slash < 0 ? "" : path.Substring(0, slash), name = path.Substring(slash + 1);
-            return LoadAll<T>(folder).FirstOrDefault(a => a.name == name);
-        }
     }
 
     public static class Random
@@ -363,14 +319,6 @@ namespace UnityEngine
             }
         }
 
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                Vector3 v = insideUnitSphere;
-                return new Vector2(v.x, v.y);
-            }
-        }
     }
 
     public struct LayerMask
@@ -401,15 +349,6 @@ namespace UnityEngine
             return index;
         }
 
-        public static string LayerToName(int layer)
-        {
-            return layer < names.Count ? names[layer] : "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            return layerNames.Aggregate(0, (mask, n) => mask | 1 << NameToLayer(n));
-        }
     }
 }
 
@@ -422,20 +361,11 @@ namespace UnityEngine.SceneManagement
         public string name;
         public int buildIndex;
 
-        public bool IsValid()
-        {
-            return buildIndex >= 0;
-        }
     }
 
     public static class SceneManager
     {
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
-        public static int sceneCountInBuildSettings
-        {
-            get { return Engine.scenes.Count; }
-        }
 
         public static Scene GetActiveScene()
         {

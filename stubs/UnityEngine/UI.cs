@@ -8,12 +8,6 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public Material material;
-
-        public RectTransform rectTransform
-        {
-            get { return transform as RectTransform; }
-        }
     }
 
     public class Image : Graphic
@@ -36,8 +30,6 @@ namespace UnityEngine.UI
     {
         public RectTransform content;
         public Vector2 velocity;
-        public bool horizontal = true;
-        public bool vertical = true;
     }
 }
 
