@@ -296,7 +296,7 @@ namespace UnityEngine
         /// <summary>A float from min to max, both included.</summary>
         public static float Range(float min, float max)
         {
-            return min + (float)generator.NextDouble() * (max - min);
+            return min + generator.Next(0, 1 << 24) / (float)((1 << 24) - 1) * (max - min);
         }
 
         public static float value
