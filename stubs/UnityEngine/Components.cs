@@ -32,7 +32,7 @@ namespace UnityEngine
     /// <summary>No scene holds a 2D collider, so none ever touches another.</summary>
     public class Collider2D : Behaviour { }
 
-    public struct Bounds
+    internal struct Bounds
     {
         public Vector3 center;
         public Vector3 size;
@@ -56,7 +56,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public float mass = 1f;
-        public Vector3 velocity;
     }
 
     public enum ForceMode2D { Force, Impulse }
@@ -65,8 +64,8 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public float angularVelocity;
-        public float angularDrag = 0.5f;
-        public float inertia = 1f;
+        internal float angularDrag = 0.5f;
+        internal float inertia = 1f;
 
         public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
         {
@@ -80,11 +79,6 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Collider collider;
-
-        public Transform transform
-        {
-            get { return collider != null ? collider.transform : null; }
-        }
     }
 
     /// <summary>Trigger overlaps between world boxes, sent every frame; raycasts against the same boxes.</summary>
@@ -230,11 +224,6 @@ namespace UnityEngine
             }
             return hitInfo.collider != null;
         }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(origin, direction, out hitInfo, maxDistance, ~0);
-        }
     }
 
     public class Material : Object
@@ -297,7 +286,6 @@ namespace UnityEngine
 
     public class TextMesh : Component
     {
-        public string text = "";
         public Color color = Color.white;
     }
 
@@ -409,7 +397,7 @@ namespace UnityEngine
     /// <summary>Play runs for a short fixed time of scaled time, then the system is stopped.</summary>
     public class ParticleSystem : Component
     {
-        public const float PlayTime = 1f;
+        private const float PlayTime = 1f;
         public Color startColor = Color.white;
         private float endTime = -1f;
         private bool playing;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop. It keeps every object, sends the lifecycle
-// messages (Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnDisable, OnDestroy), runs
+// messages (Awake, OnEnable, Start, Update, FixedUpdate, OnDisable, OnDestroy), runs
 // coroutines and Invoke, destroys at the end of the frame and loads scenes the host composes.
 using System;
 using System.Collections.Generic;
@@ -192,10 +192,8 @@ namespace UnityEngine
         /// <summary>One frame of the player loop.</summary>
         internal static void Frame(float step)
         {
-            Time.unscaledDeltaTime = step;
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += step;
             Time.frameCount++;
 
             foreach (MonoBehaviour mb in LiveBehaviours())
@@ -235,14 +233,6 @@ namespace UnityEngine
 
             RunInvocations();
             RunCoroutines(false);
-
-            foreach (MonoBehaviour mb in LiveBehaviours())
-            {
-                if (mb.started && mb.enabledState)
-                {
-                    Send(mb, "LateUpdate");
-                }
-            }
 
             RunCoroutines(true);
             RunDestroys();

@@ -55,11 +55,6 @@ namespace UnityEngine
         {
             invocations.RemoveAll(i => i.method == methodName);
         }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     public class YieldInstruction { }

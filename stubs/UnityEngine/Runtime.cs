@@ -12,16 +12,14 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime;
-        public static float unscaledDeltaTime;
         public static float time;
-        public static float unscaledTime;
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount;
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0;
+            deltaTime = time = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
             frameCount = 0;
@@ -30,7 +28,7 @@ namespace UnityEngine
 
     public enum KeyCode { Escape = 27 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended = 3 }
 
     public struct Touch
     {
@@ -299,11 +297,6 @@ namespace UnityEngine
             return min + generator.Next(0, 1 << 24) / (float)((1 << 24) - 1) * (max - min);
         }
 
-        public static float value
-        {
-            get { return (float)generator.NextDouble(); }
-        }
-
         public static Vector3 insideUnitSphere
         {
             get
@@ -354,7 +347,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
