@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// What a Unity scene file would hold, built in code: objects, their children and the fields of
@@ -49,5 +50,20 @@ public static class Compose
         Sprite sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
         sprite.name = name;
         return sprite;
+    }
+
+    /// <summary>An Image with a blank placeholder sprite named as its object.</summary>
+    public static Image Picture(string name, GameObject parent, float x = 0, float y = 0)
+    {
+        Image image = Obj(name, parent, x, y).AddComponent<Image>();
+        image.sprite = Art(name);
+        return image;
+    }
+
+    public static Text Label(string name, GameObject parent, string text, float x = 0, float y = 0)
+    {
+        Text label = Obj(name, parent, x, y).AddComponent<Text>();
+        label.text = text;
+        return label;
     }
 }

@@ -10,7 +10,8 @@ using static Compose;
 /// at z -0.45); the hammer hangs over x 1.5, its hit box (child 1) up at y 2.5 until the swing
 /// clip brings it down to y 0.35, where it covers x 1.1 to 1.9 and y 0.05 to 0.65, which every item
 /// passing under it overlaps; End stands across the lane at x 5.5, past the hammer.
-/// Navigation and Stat are not here: they come from the Loading scene and stay (see LoadingScene).
+/// Navigation, Stat and the popup are not here: they come from the Loading scene and stay (see
+/// LoadingScene).
 /// </summary>
 public static class GamePlayScene
 {
@@ -33,8 +34,15 @@ public static class GamePlayScene
         powerupLayer = LayerMask.NameToLayer("Powerup");
         platformLayer = LayerMask.NameToLayer("Platform");
 
+        // GameModeManager's Start applies the start flags before PinManager and Manager read the
+        // mode (the script execution order of the project).
+        Obj("GameModeManager").AddComponent<GameModeManager>();
+
         // ---- camera: one background per platform -------------------------------------------
-        GameObject cam = Obj("MainCamera", null, 0f, 5f, -7f);
+        // The camera sits in a rig: Hammer and End shake the rig (Action2.DoShake), CameraShake
+        // the camera inside it, so each puts back only its own place.
+        GameObject cameraRig = Obj("CameraRig", null, 0f, 5f, -7f);
+        GameObject cam = Obj("MainCamera", cameraRig);
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
         CameraShake cameraShake = cam.AddComponent<CameraShake>();
@@ -94,7 +102,7 @@ public static class GamePlayScene
         GameObject endObject = Obj("End", lane, 5.5f, 0f, 0f);
         Box(endObject, Vector3.zero, new Vector3(0.5f, 2f, 3f));
         End end = endObject.AddComponent<End>();
-        end.cameraOb = cam;
+        end.cameraOb = cameraRig;
 
         GameObject hitParticle = Particle("HitParticle", lane);
         hitParticle.SetActive(false);
@@ -299,54 +307,6 @@ public static class GamePlayScene
         bonusCurrency.fbOption = fbOption.transform;
         bonusCurrency.settingsOption = settingsOption.transform;
 
-        // The shared popup: a dim panel, the popup with its images, title, text and four buttons,
-        // and the progress bar.
-        GameObject notificationObject = Obj("Notification", canvas);
-        Notification notification = notificationObject.AddComponent<Notification>();
-        notification.canvas = Obj("PopUpCanvas", notificationObject);
-        notification.NotificationPanel = With<Image>("Panel", notification.canvas);
-        notification.NotificationPanel.color = new Color(0f, 0f, 0f, 200f / 255f);
-        GameObject popUp = Obj("PopUp", notification.canvas);
-        popUp.AddComponent<Image>();
-        notification.UIParentPopUp = popUp;
-        notification.UIRateImage = Picture("RateImage", popUp);
-        notification.UIRevivalImage = Picture("RevivalImage", popUp);
-        notification.UICoinRevivalImage = Picture("CoinRevivalImage", popUp);
-        // The revival offers' rings (Revival): they drain over five seconds, then close the popup.
-        notification.UIRevivalImage.AddComponent<Revival>().full = With<Image>("RevivalRing", notification.UIRevivalImage);
-        notification.UICoinRevivalImage.AddComponent<Revival>().full = With<Image>("CoinRevivalRing", notification.UICoinRevivalImage);
-        notification.UISuccessImage = Picture("SuccessImage", popUp);
-        notification.UIQuestImage = Picture("QuestImage", popUp);
-        notification.UIErrorImage = Picture("ErrorImage", popUp);
-        notification.UIPAUSEImage = Picture("PauseImage", popUp);
-        notification.UIFacebook = Picture("FacebookImage", popUp);
-        notification.UIWowImage = Picture("WowImage", popUp);
-        notification.UIExitImage = Picture("ExitImage", popUp);
-        notification.UITimeUp = Picture("TimeUpImage", popUp);
-        // The pause menu on the pause image: the sound and music on/off pairs and the exit button.
-        PauseButtons pauseButtons = notification.UIPAUSEImage.AddComponent<PauseButtons>();
-        pauseButtons.soundOnButton = Button("SoundOnButton", notification.UIPAUSEImage);
-        pauseButtons.soundOffButton = Button("SoundOffButton", notification.UIPAUSEImage);
-        pauseButtons.musicOnButton = Button("MusicOnButton", notification.UIPAUSEImage);
-        pauseButtons.musicOffButton = Button("MusicOffButton", notification.UIPAUSEImage);
-        Button("ExitButton", notification.UIPAUSEImage);
-        notification.UIPopUpTitle = Label("PopUpTitle", popUp, "");
-        notification.UIPopUpDescription = Label("PopUpDescription", popUp, "");
-        string[] buttonNames = { "Button0", "Button1", "Button2", "Button3" };
-        notification.buttons = new GameObject[4];
-        notification.buttonTexts = new Text[4];
-        for (int i = 0; i < 4; i++)
-        {
-            notification.buttons[i] = Button(buttonNames[i], popUp);
-            notification.buttonTexts[i] = Label(buttonNames[i] + "Text", notification.buttons[i], "");
-        }
-        notification.UIParentProgressBar = Obj("ProgressBar", notification.canvas);
-        notification.UIProgressBarPanel = notification.UIParentProgressBar.AddComponent<Image>();
-        notification.UIProgressBarLoading = Obj("ProgressBarLoading", notification.UIParentProgressBar);
-        notification.UIProgressBarLoading.AddComponent<Image>();
-        notification.UIProgressBarLoadingText = Label("ProgressBarLoadingText", notification.UIProgressBarLoading, "Loading...");
-        notification.UIParentProgressBar.SetActive(false);
-
         // The new-update popup of a first start on each version.
         GameObject newUpdateObject = Obj("NewUpdate", canvas);
         NewUpdate newUpdate = newUpdateObject.AddComponent<NewUpdate>();
@@ -384,25 +344,11 @@ public static class GamePlayScene
         manager.questButton = questButton;
         manager.bonusButton = bonusButton;
 
-        Obj("GameModeManager").AddComponent<GameModeManager>();
-
         ScoreManager scoreManager = Obj("ScoreManager").AddComponent<ScoreManager>();
         scoreManager.UIGamePlayScore = gamePlayScore;
         scoreManager.UIRubyScore = rubyScore;
 
-        GameObject soundObject = Obj("SoundManager");
-        SoundManager soundManager = soundObject.AddComponent<SoundManager>();
-        string[] sources = {
-            "buttonSound", "scoreCollect", "giveStar", "wheelStopRotation", "explodeSound", "bgSound1",
-            "smash", "notEnoughCurrency", "bonusPoint", "keyCollect", "wheelRotation", "wheelFinishRotation",
-            "charFail", "charUnlock", "wheelRotationHook", "slowdown", "lifeCollect", "heartbeat",
-            "highScore", "glassBreak", "timeOver" };
-        foreach (string source in sources)
-        {
-            Set(soundManager, source, With<AudioSource>(source, soundObject));
-        }
-        soundManager.soundOnSprite = Art("soundOn");
-        soundManager.soundOffSprite = Art("soundOff");
+        PurchaseScene.AddSoundManager();
 
         Obj("SocialService").AddComponent<SocialService>();
         Obj("IStoreEvents").AddComponent<IStoreEvents>();
@@ -470,7 +416,7 @@ public static class GamePlayScene
         hammer.whackBroken = whackBroken.transform;
         hammer.pe = failEffect;
         hammer.brokenSprite = brokenSprite;
-        hammer.cameraOb = cam;
+        hammer.cameraOb = cameraRig;
     }
 
     // ---- pieces --------------------------------------------------------------------------------
@@ -485,27 +431,9 @@ public static class GamePlayScene
         return box;
     }
 
-    private static Text Label(string name, GameObject parent, string text)
-    {
-        Text label = With<Text>(name, parent);
-        label.text = text;
-        return label;
-    }
-
     private static GameObject Button(string name, GameObject parent)
     {
-        GameObject button = Obj(name, parent);
-        button.AddComponent<Image>().sprite = Art(name);
-        return button;
-    }
-
-    /// <summary>An image of the popup, hidden until a popup type shows it.</summary>
-    private static GameObject Picture(string name, GameObject parent)
-    {
-        GameObject picture = Obj(name, parent);
-        picture.AddComponent<Image>().sprite = Art(name);
-        picture.SetActive(false);
-        return picture;
+        return Picture(name, parent).gameObject;
     }
 
     private static GameObject Particle(string name, GameObject parent)

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The "MODES" scene: ModePage over one ModeType per FinalGameMode (each named by its mode, with
-/// its background image and caption) and the popup. Navigation is the one kept from the Loading
+/// its background image and caption). Navigation and the popup are the ones kept from the Loading
 /// scene: reached from the home screen's ModesButton by Navigation.LoadLevel("MODES");
 /// ModePage.SetMode picks a mode, StartPlay (or back) returns to GamePlay.
 /// </summary>
@@ -12,8 +12,8 @@ public static class ModesScene
     public static void Build()
     {
         GameObject canvas = Compose.Obj("Canvas");
-        PurchaseScene.Picture("Background", canvas);
-        PurchaseScene.Label("Title", canvas, "MODES", 0, 500);
+        Compose.Picture("Background", canvas);
+        Compose.Label("Title", canvas, "MODES", 0, 500);
 
         ModePage page = Compose.With<ModePage>("ModePage", canvas);
         page.selected = Compose.Art("modeSelected");
@@ -35,10 +35,7 @@ public static class ModesScene
             mode.finalGameMode = modes[i];
             mode.bg = entry.AddComponent<Image>();
             mode.bg.sprite = page.deselected;
-            PurchaseScene.Label(names[i] + "Caption", entry, captions[i]);
+            Compose.Label(names[i] + "Caption", entry, captions[i]);
         }
-
-        // Navigation's back key reads Notification.Notify.canvas in every scene: the popup is here too.
-        PurchaseScene.AddNotification(canvas);
     }
 }

@@ -1,11 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
+using static Compose;
 
 /// <summary>
 /// The "Purchase" scene (the shop), as its scene file would hold it: PurchasePage with one
 /// PlayerInfo per catalogue item under the hammer, platform and ball holders (each named by its
-/// store item id), the tab bars, the scroll view, the balance labels, the popup and the scene's
-/// services. Navigation is the one kept from the Loading scene: reached from the home screen's
+/// store item id), the tab bars, the scroll view, the balance labels and the scene's services.
+/// Navigation and the popup are the ones kept from the Loading scene: reached from the home screen's
 /// ShopButton by Navigation.LoadLevel("Purchase"); StartPlay (or back) returns to GamePlay.
 /// </summary>
 public static class PurchaseScene
@@ -100,7 +101,6 @@ public static class PurchaseScene
         // The item's ad-unlock button plays its video through AdScheme.Instance.
         Compose.With<AdScheme>("AdScheme");
         AddSoundManager();
-        AddNotification(canvas);
     }
 
     /// <summary>One PlayerInfo per item, named by its store id, index in holder order.</summary>
@@ -153,21 +153,6 @@ public static class PurchaseScene
         return holder;
     }
 
-    /// <summary>An Image with a blank placeholder sprite named as its object.</summary>
-    public static Image Picture(string name, GameObject parent, float x = 0, float y = 0)
-    {
-        Image image = Compose.Obj(name, parent, x, y).AddComponent<Image>();
-        image.sprite = Compose.Art(name);
-        return image;
-    }
-
-    public static Text Label(string name, GameObject parent, string text, float x = 0, float y = 0)
-    {
-        Text label = Compose.Obj(name, parent, x, y).AddComponent<Text>();
-        label.text = text;
-        return label;
-    }
-
     /// <summary>SoundManager with one AudioSource per sound it plays.</summary>
     public static SoundManager AddSoundManager()
     {
@@ -186,51 +171,5 @@ public static class PurchaseScene
         sound.soundOnSprite = Compose.Art("soundOn");
         sound.soundOffSprite = Compose.Art("soundOff");
         return sound;
-    }
-
-    /// <summary>
-    /// The shared popup (Notification.cs), named as GamePlay's: a canvas holding the dim panel,
-    /// the popup with one image per kind, title, description and four buttons (0 yes/resume, 1 no,
-    /// 2 ok, 3 share), and the progress bar. Notification.Start hides the canvas and zeroes the
-    /// popup's scale.
-    /// </summary>
-    public static Notification AddNotification(GameObject canvas)
-    {
-        Notification popup = Compose.With<Notification>("Notification", canvas);
-        popup.canvas = Compose.Obj("PopUpCanvas", popup.gameObject);
-        popup.NotificationPanel = Compose.With<Image>("Panel", popup.canvas);
-        popup.NotificationPanel.color = new Color(0, 0, 0, 200f / 255f);
-
-        popup.UIParentPopUp = Picture("PopUp", popup.canvas).gameObject;
-        GameObject popUp = popup.UIParentPopUp;
-        popup.UIRateImage = Picture("RateImage", popUp).gameObject;
-        popup.UIRevivalImage = Picture("RevivalImage", popUp).gameObject;
-        popup.UICoinRevivalImage = Picture("CoinRevivalImage", popUp).gameObject;
-        popup.UISuccessImage = Picture("SuccessImage", popUp).gameObject;
-        popup.UIQuestImage = Picture("QuestImage", popUp).gameObject;
-        popup.UIErrorImage = Picture("ErrorImage", popUp).gameObject;
-        popup.UIPAUSEImage = Picture("PauseImage", popUp).gameObject;
-        popup.UIFacebook = Picture("FacebookImage", popUp).gameObject;
-        popup.UIWowImage = Picture("WowImage", popUp).gameObject;
-        popup.UIExitImage = Picture("ExitImage", popUp).gameObject;
-        popup.UITimeUp = Picture("TimeUpImage", popUp).gameObject;
-        popup.UIPopUpTitle = Label("PopUpTitle", popUp, "", 0, 200);
-        popup.UIPopUpDescription = Label("PopUpDescription", popUp, "", 0, -50);
-
-        popup.buttons = new GameObject[4];
-        popup.buttonTexts = new Text[4];
-        for (int i = 0; i < 4; i++)
-        {
-            popup.buttons[i] = Picture("Button" + i, popUp, i * 120 - 180, -180).gameObject;
-            popup.buttonTexts[i] = Label("Button" + i + "Text", popup.buttons[i], "");
-        }
-
-        popup.UIParentProgressBar = Compose.Obj("ProgressBar", popup.canvas);
-        popup.UIProgressBarPanel = popup.UIParentProgressBar.AddComponent<Image>();
-        popup.UIProgressBarPanel.color = new Color(0, 0, 0, 200f / 255f);
-        popup.UIProgressBarLoading = Picture("ProgressBarLoading", popup.UIParentProgressBar).gameObject;
-        popup.UIProgressBarLoadingText = Label("ProgressBarLoadingText", popup.UIProgressBarLoading, "Loading...", 0, -100);
-        popup.UIParentProgressBar.SetActive(false);
-        return popup;
     }
 }

@@ -385,6 +385,16 @@ public class Manager : MonoBehaviour
     {
         BonusCurrency.Instance.ShowCelebration();
     }
+    public void DoVideoBonus()
+    {
+        AdService.ShowRewardedVideo((bool watched) =>
+        {
+            if (watched)
+            {
+                BonusCurrency.Instance.ShowCelebration(25);
+            }
+        });
+    }
     public void PlayIsPressed()
     {
 #if UNITY_ANDROID
@@ -397,6 +407,19 @@ public class Manager : MonoBehaviour
         GlobalData.isInBonusRound = true;
         lastBonusRound = GlobalData.GamePassed;
         bonusButton.SetActive(false);
+        PlayIsPressed();
+    }
+    public void RevivalPressed()
+    {
+        if (revivalStar.activeSelf)
+        {
+            PurchaseAnim.Instance.TakeCurrency(25);
+        }
+        else
+        {
+            showPeriodicRevival = true;
+        }
+        revivalButton.SetActive(false);
         PlayIsPressed();
     }
     public static void ScoreIncreaseEvent()

@@ -101,11 +101,11 @@ public class ClassicRoundTests
     {
         Play(3, g => false, () => ScoreManager.score == 2);
         Manager round = Manager.Instance;
-        Vector3 rest = Camera.main.transform.localPosition;
+        Vector3 rest = Camera.main.transform.position;
         Assert.True(Harness.Until(Clear, 2f));
 
         Harness.Command("tap");
-        Assert.True(Harness.Until(() => Camera.main.transform.localPosition != rest, 0.5f));
+        Assert.True(Harness.Until(() => Camera.main.transform.position != rest, 0.5f));
         string over = Harness.Command("wait 2.5");
         string home = Harness.Command("show");
 
@@ -166,6 +166,21 @@ public class ClassicRoundTests
         Assert.All(PinManager.Instance.pinList, p => Assert.False(p.activeSelf));
         Assert.Equal(score, ScoreManager.score);
         Keep(g => true, () => ScoreManager.score == score + 1, 5f);
+    }
+
+    [Fact]
+    public void SpikesShakeTheCameraAndTheRunRevivedByALifeHasItBackAtRest()
+    {
+        Play(6, g => g.layer == Layer("Life"), () => PinManager.Instance.lifeFound);
+        string rest = Harness.Command("show MainCamera");
+        Assert.Contains("position (0.00, 5.00, -7.00) local (0.00, 0.00, 0.00)", rest);
+
+        Keep(g => g.layer == Layer("Spikes"), () => !PinManager.Instance.canProduce, 30f);
+        Assert.True(Harness.Until(() => Harness.Command("show MainCamera") != rest, 0.2f));
+        Assert.True(Harness.Until(() => PinManager.Instance.canProduce, 4f));
+
+        Assert.False(GlobalData.isGameOver);
+        Assert.Equal(rest, Harness.Command("show MainCamera"));
     }
 
     [Fact]

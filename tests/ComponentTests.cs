@@ -30,18 +30,18 @@ public class ComponentTests
         Play();
         Assert.Equal(60, Application.targetFrameRate); // FPSHandler, in the Loading scene
         Transform cam = Camera.main.transform;
-        Vector3 rest = cam.localPosition;
+        Vector3 rest = cam.position;
 
         Harness.Command("back");
         Assert.True(GlobalData.isInPause);
         cam.GetComponent<CameraShake>().ShakeCamera(0.2f, 0.1f, 0.004f); // as Hammer calls it
         Host.Run(0.5f);
-        Assert.Equal(rest, cam.localPosition);
+        Assert.Equal(rest, cam.position);
         Harness.Command("click Notification Submit");
         Host.Frame();
-        Assert.NotEqual(rest, cam.localPosition);
+        Assert.NotEqual(rest, cam.position);
         Host.Run(0.3f);
-        Assert.Equal(rest, cam.localPosition);
+        Assert.Equal(rest, cam.position);
 
         PinManager lane = PinManager.Instance;
         Func<bool> other = () => lane.pinList.Concat(lane.starList).Any(Under);
@@ -58,7 +58,7 @@ public class ComponentTests
         float farthest = 0f;
         for (int f = 0; f < 4; f++, Host.Frame())
         {
-            farthest = Mathf.Max(farthest, (cam.localPosition - rest).magnitude);
+            farthest = Mathf.Max(farthest, (cam.position - rest).magnitude);
         }
         Assert.True(farthest > 0.05f);
     }
@@ -68,7 +68,7 @@ public class ComponentTests
     {
         Play();
         Transform cam = Camera.main.transform;
-        Vector3 rest = cam.localPosition;
+        Vector3 rest = cam.position;
         ParticleEffects effect = Hammer.Instance.pe;
         Assert.False(effect.gameObject.activeSelf);
 
@@ -77,17 +77,23 @@ public class ComponentTests
         Assert.All(effect.ps, p => Assert.True(p.isPlaying));
         Assert.Equal(Hammer.Instance.shadow.transform.localPosition, effect.transform.localPosition);
         Host.Frame();
-        Assert.NotEqual(rest, cam.localPosition); // Action2.DoShake
+        Assert.NotEqual(rest, cam.position); // Action2.DoShake
         Host.Run(0.3f);
-        Assert.Equal(rest, cam.localPosition);
+        Assert.Equal(rest, cam.position);
+    }
+
+    /// <summary>Loads the IncentiveWheel scene, where the reusable components stand.</summary>
+    private static void OpenWheel()
+    {
+        Harness.Start();
+        Harness.Command("click Navigation LoadLevel IncentiveWheel");
+        Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "IncentiveWheel"));
     }
 
     [Fact]
     public void TheFortuneWheelSpinsNowAndThenAndTheBalanceCountsThere()
     {
-        Harness.Start();
-        Harness.Command("click Navigation LoadLevel IncentiveWheel");
-        Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "IncentiveWheel"));
+        OpenWheel();
         Rigidbody2D wheel = Harness.Obj("Wheel").GetComponent<Rigidbody2D>();
         Assert.True(Harness.Until(() => wheel.transform.localEulerAngles.z != 0f, 5.1f));
         Assert.True(wheel.angularVelocity < 0); // clockwise
@@ -107,55 +113,19 @@ public class ComponentTests
     }
 
     [Fact]
-    public void SharedPreferenceSavesForTheNextStartAndADoneButtonIsGreyed()
+    public void TheWheelsEdgesHoldTheScreenTheRaysTurnAndTheCelebrationBurstsUntilDisabled()
     {
-        Harness.Start();
-        SharedPreference.SetBool(BonusCurrency.FB_LIKED, true);
-        SharedPreference.SetValue("plays", 7);
-        Harness.Start(Harness.Prefs);
-        Assert.True(SharedPreference.GetBool(BonusCurrency.FB_LIKED));
-        Assert.False(SharedPreference.GetBool(BonusCurrency.FB_SHARED));
-        Assert.Equal(7, SharedPreference.GetValue("plays"));
-        // BonusCurrency greys the liked button with Colors.Alpha (0 to 255).
-        Func<GameObject, float> alpha = b => b.transform.Find("Image").GetComponent<Image>().color.a;
-        Assert.Equal(100f / 255f, alpha(BonusCurrency.Instance.likeButton), 3);
-        Assert.Equal(1f, alpha(BonusCurrency.Instance.shareButton));
-    }
+        OpenWheel();
+        Transform rays = Harness.Obj("Rays").transform;
+        float angle = rays.localEulerAngles.z;
+        CelebrationParticleSystem celebration = Harness.Find<CelebrationParticleSystem>();
+        Host.Run(2f);
 
-    [Fact]
-    public void ScreenEdgesAndZRotation()
-    {
-        Harness.Start();
         Vector3 cam = Camera.main.transform.position;
         float half = Camera.main.orthographicSize * Screen.width / Screen.height;
-        Vector3[] expected = { new Vector3(cam.x - half, 1f, cam.z), new Vector3(cam.x + half, 1f, cam.z), cam + Vector3.down * 5f, cam + Vector3.up * 5f };
-        AllignScreenEdge[] edges = Enumerable.Range(0, 4).Select(e => Compose.With<AllignScreenEdge>("Edge" + e)).ToArray();
-        for (int e = 0; e < 4; e++)
-        {
-            edges[e].transform.position = new Vector3(9f, 1f, 9f);
-            edges[e].se = (AllignScreenEdge.ScreenEdge)e; // Left, Right, Bottom, Top
-        }
-        ZRotation spin = Compose.With<ZRotation>("Rays");
-        spin.rotationSpeed = 45f;
-        Host.Run(1f);
-        Assert.Equal(expected, edges.Select(a => a.transform.position));
-        Assert.Equal(45f, spin.transform.localEulerAngles.z, 0);
-    }
-
-    [Fact]
-    public void CelebrationBurstsAtRandomSpotsUntilDisabledThenSwitchesOff()
-    {
-        Harness.Start();
-        CelebrationParticleSystem celebration = Compose.With<CelebrationParticleSystem>("Celebration");
-        celebration.maxWaitForNextParticle = 0.25f;
-        celebration.particleSystems = Enumerable.Range(0, 3).Select(i =>
-        {
-            GameObject burst = Compose.Obj("Burst" + i, celebration.gameObject);
-            burst.SetActive(false);
-            return burst.AddComponent<ParticleSystem>();
-        }).ToArray();
-
-        Host.Run(2f);
+        Assert.Equal(new Vector3(cam.x - half, 0f, cam.z), Harness.Obj("BackButton").transform.position); // Left keeps its y
+        Assert.Equal(cam + Vector3.up * Camera.main.orthographicSize, Harness.Obj("TitleBar").transform.position);
+        Assert.Equal((angle + 60f) % 360f, rays.localEulerAngles.z, 0); // 30 degrees a second
         Vector3[] spots = celebration.particleSystems.Where(p => p.gameObject.activeSelf && p.isPlaying).Select(p => p.transform.localPosition).ToArray();
         Assert.True(spots.Length >= 2 && spots[0] != spots[1]);
         Assert.All(spots, s => Assert.True(s.x >= -1f && s.x <= 1f && s.y >= 0f && s.y <= 2f));
@@ -166,70 +136,34 @@ public class ComponentTests
     }
 
     [Fact]
-    public void ScrollRectSnapSpacesTheCellsAndCentresTheNearestWithItsDot()
+    public void ThePrizeStripSpacesTheCellsAndCentresTheNearestWithItsDot()
     {
-        Harness.Start();
-        ScrollRectSnap snap = Compose.With<ScrollRectSnap>("Snap");
-        snap.itemView = Compose.Obj("ItemView", null, -130f);
-        snap.itemView.AddComponent<RectTransform>();
-        GameObject[] cells = Enumerable.Range(0, 3).Select(i => Compose.Obj("Cell" + i, snap.itemView)).ToArray();
-        foreach (GameObject cell in cells)
-        {
-            cell.tag = "Cell";
-            cell.AddComponent<RectTransform>();
-        }
-        Compose.Obj("Title", snap.itemView);
-        snap.dot = Compose.Obj("Dot");
-        Compose.With<Image>("Image", snap.dot);
-        Host.MakePrefab(snap.dot);
-        snap.center = Compose.Obj("Center").AddComponent<RectTransform>();
-        snap.pagination = Compose.Obj("Pagination");
-        snap.iView = Compose.With<RawImage>("IView");
-        snap.iView.texture = new Texture2D(100, 100);
+        OpenWheel();
+        ScrollRectSnap snap = Harness.Find<ScrollRectSnap>();
+        GameObject[] cells = snap.itemView.transform.Cast<Transform>().Select(t => t.gameObject).ToArray();
         snap.Init();
 
         Assert.Equal(cells, snap.items);
         Assert.Equal(new[] { 0f, 150f, 300f }, cells.Select(c => c.transform.localPosition.x));
         Assert.Equal(3, snap.pagination.transform.childCount);
         Host.Run(1f);
-        Assert.Equal(-150f, snap.itemView.transform.localPosition.x, 0); // Cell1 was the nearest
+        Assert.Equal(-150f, snap.itemView.transform.localPosition.x, 0); // Prize1 was the nearest
         Color off = Colors.RGB(234, 234, 234);
         Assert.Equal(new[] { off, Colors.RGB(26, 188, 156), off }, snap.pagination.transform.Cast<Transform>().Select(d => d.Find("Image").GetComponent<Image>().color));
     }
 
     [Fact]
-    public void SpriteResolverLoadsTheHdSpriteFallsBackAndForces()
+    public void TheWheelsSpriteResolverLoadsTheHdSpriteAndForcesEither()
     {
-        Harness.Start();
-        Host.AddResource("Sprites/ui_hd", Compose.Art("moon_hd"));
-        Host.AddResource("Sprites/ui_hd", Compose.Art("star_hd"));
-        Host.AddResource("Sprites/ui_sd", Compose.Art("star_sd"));
-        SpriteResolution sd = new SpriteResolution { suffix = "_sd", scale = 1f }, hd = new SpriteResolution { suffix = "_hd", scale = 2f };
-        Func<SpriteResolution[], SpriteResolver> star = list =>
-        {
-            GameObject go = Compose.Obj("Star");
-            go.SetActive(false);
-            go.AddComponent<Image>();
-            SpriteResolver r = go.AddComponent<SpriteResolver>();
-            r.spriteName = "star";
-            r.assetPath = "Sprites/ui";
-            r.resolutions = list.ToList();
-            go.SetActive(true); // Awake loads
-            return r;
-        };
-        Func<SpriteResolver, string> shown = r => r.GetComponent<Image>().sprite?.name;
+        OpenWheel();
+        SpriteResolver wheel = Harness.Find<SpriteResolver>();
+        Func<string> shown = () => wheel.GetComponent<Image>().sprite.name;
 
-        SpriteResolver both = star(new[] { sd, hd });
-        Assert.Equal("star_hd", shown(both));
-        both.ForceSD();
-        Assert.Equal("star_sd", shown(both));
-        both.ForceHD();
-        Assert.Equal("star_hd", shown(both));
-
-        SpriteResolver sdOnly = star(new[] { sd });
-        Assert.Equal("star_sd", shown(sdOnly)); // falls back to the first entry
-        sdOnly.ForceHD();
-        Assert.Null(shown(sdOnly));
+        Assert.Equal("wheel_hd", shown());
+        wheel.ForceSD();
+        Assert.Equal("wheel_sd", shown());
+        wheel.ForceHD();
+        Assert.Equal("wheel_hd", shown());
     }
 
     [Fact]
@@ -281,7 +215,7 @@ public class ComponentTests
         TransformService.Rotate(go.transform, Quaternion.Euler(0f, 0f, 90f), 0.5f);
         TransformService.Zoom(go.transform, new Vector3(2f, 2f, 2f), 0.5f);
         TransformService.Fade(image, 0f, 0.5f);
-        TransformService.ChangeColor(text, Color.red, 0.5f, d => done++);
+        TransformService.ChangeColor(text, new Color(1f, 0f, 0f, 1f), 0.5f, d => done++);
         TransformService.Delay(Manager.Instance, 0.5f, d => done++);
         Host.Run(0.25f);
         Assert.Equal(0, done);
@@ -291,7 +225,7 @@ public class ComponentTests
         Assert.Equal(90f, go.transform.localEulerAngles.z, 1);
         Assert.Equal(new Vector3(2f, 2f, 2f), go.transform.localScale);
         Assert.Equal(0f, image.color.a);
-        Assert.Equal(Color.red, text.color);
+        Assert.Equal(new Color(1f, 0f, 0f, 1f), text.color);
         Assert.Empty(go.GetComponents<TransformService>());
 
         GameObject shaken = Compose.Obj("Shaken", null, 3f, 4f, 5f);

@@ -38,6 +38,13 @@ public class HomeScreenTests
         Assert.Equal("50", Balance);
     }
 
+    /// <summary>A daily offer time as BonusCurrency.SaveCurrentTime writes it, hours ago.</summary>
+    private static string OfferTime(int hoursAgo)
+    {
+        DateTime t = DateTime.Now.AddHours(-hoursAgo);
+        return t.Year + "_" + t.Month + "_" + t.Day + "_" + t.Hour + "_" + t.Minute + "_" + t.Second;
+    }
+
     [Fact]
     public void BonusPaysOnceAndRestartsTheDailyOffer()
     {
@@ -52,8 +59,7 @@ public class HomeScreenTests
         Assert.False(BonusCurrency.Instance.freeButton.activeSelf);
         Assert.True(BonusCurrency.Instance.watchAdButton.activeSelf);
 
-        DateTime due = DateTime.Now.AddHours(-7);
-        PlayerPrefs.SetString(BonusCurrency.DAILY_OFFER_TIME, due.Year + "_" + due.Month + "_" + due.Day + "_" + due.Hour + "_" + due.Minute + "_" + due.Second);
+        PlayerPrefs.SetString(BonusCurrency.DAILY_OFFER_TIME, OfferTime(7));
         PlayerPrefs.SetInt(BonusCurrency.FB_LIKED, 1);
         Harness.Start(Harness.Prefs);
         bonus = BonusCurrency.Instance;
@@ -66,6 +72,26 @@ public class HomeScreenTests
 
         Harness.Start(Harness.Prefs);
         Assert.False(BonusCurrency.Instance.freeButton.activeSelf);
+    }
+
+    [Fact]
+    public void AfterTheFirstBonusTheVideoBonusPays25AndLeavesTheDailyOfferTime()
+    {
+        Harness.Start();
+        Harness.Command("click Manager DoIncentiveBonus");
+        Assert.True(Harness.Until(() => Balance == "80", 3f));
+        string offer = OfferTime(1);
+        PlayerPrefs.SetString(BonusCurrency.DAILY_OFFER_TIME, offer);
+        Harness.Start(Harness.Prefs);
+        BonusCurrency bonus = BonusCurrency.Instance;
+        Assert.True(bonus.watchAdButton.activeSelf);
+
+        Assert.Contains("Ad: rewarded video watched to the end", Harness.Command("click Manager DoVideoBonus"));
+
+        Assert.True(Harness.Until(() => Balance == "105", 3f));
+        Assert.Equal(105, IStore.GetBalance("vc"));
+        Assert.True(bonus.successButton.activeSelf && !bonus.watchAdButton.activeSelf);
+        Assert.Equal(offer, PlayerPrefs.GetString(BonusCurrency.DAILY_OFFER_TIME));
     }
 
     [Fact]

@@ -24,11 +24,7 @@ public class ModeTests
         Assert.True(Harness.Until(() => Harness.Find<Manager>() != null));
         Host.Run(0.5f);
         Assert.Equal(caption, Pins.modeName.text);
-        // Coming from the mode page the run may already have started; else the play button.
-        if (!GlobalData.isInGamePlay)
-        {
-            Harness.Command("click Manager PlayIsPressed");
-        }
+        // StartPlay starts the run itself (GlobalData.playFromPurchase).
         Assert.True(Harness.Until(() => GlobalData.isInGamePlay));
     }
 
@@ -216,20 +212,21 @@ public class ModeTests
         Assert.Equal("SHUFFLE", Pins.modeName.text);
     }
 
+    /// <summary>
+    /// A player who chose COLOR (FinalGameMode 6) starts with a start flag set: the first screen
+    /// already shows the flag's mode and the lane has its speed (GameModeManager starts first).
+    /// </summary>
     [Theory]
-    [InlineData(1, 0, FinalGameMode.MIX)]
-    [InlineData(0, 1, FinalGameMode.TIME)]
-    [InlineData(1, 1, FinalGameMode.MIX)]
-    public void StartFlagsPickMixOrTimeOverTheStoredMode(int playMode, int endMode, FinalGameMode expected)
+    [InlineData(1, 0, FinalGameMode.MIX, "WHACK")]
+    [InlineData(0, 1, FinalGameMode.TIME, "TIME")]
+    public void StartFlagsPickMixOrTimeForTheFirstScreen(int playMode, int endMode, FinalGameMode expected, string caption)
     {
-        Harness.Start();
-        GameModeManager.SetFinalGameMode(FinalGameMode.COLOR);
-        PlayerPrefs.SetInt(GameModeManager.PLAY_MODE, playMode);
-        PlayerPrefs.SetInt(GameModeManager.END_MODE, endMode);
-
-        Harness.Start(Harness.Prefs);
+        RevivalRateQuestTests.StartWith(GameModeManager.FINAL_GAME_MODE, 6, "MODE_SET", 1, GameModeManager.PLAY_MODE, playMode, GameModeManager.END_MODE, endMode);
 
         Assert.Equal(expected, GameModeManager.GetFinalMode());
+        Assert.Contains("ModeName: \"" + caption + "\"", Harness.Command("show"));
+        float speed = expected == FinalGameMode.MIX ? PinManager.MOVE_SPEED_WHACK : Pins.GetSpeedWithScore(0);
+        Assert.Equal(speed, Pins.moveSpeed);
         Assert.Equal(0, PlayerPrefs.GetInt(GameModeManager.PLAY_MODE) + PlayerPrefs.GetInt(GameModeManager.END_MODE));
         Assert.Empty(Host.Exceptions);
     }
