@@ -28,7 +28,7 @@ namespace UnityEngine
 
     public enum KeyCode { Escape = 27 }
 
-    public enum TouchPhase { Began, Ended = 3 }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {
