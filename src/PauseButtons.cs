@@ -38,6 +38,7 @@ public class PauseButtons : MonoBehaviour
 
     public void ExitPressed()
     {
+        Notification.Notify.ClosePopUp();
         // Restores normal time before leaving, since pausing sets the time scale to zero.
         Time.timeScale = 1;
         AdService.IS_IN_REVIVAL = false;

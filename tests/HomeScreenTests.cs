@@ -178,6 +178,7 @@ public class HomeScreenTests
         Assert.True(Harness.Until(() => Manager.Instance != playing && Manager.Instance.homeItems.activeSelf, 2f));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(GlobalData.isInPause);
+        Assert.False(Popup.canvas.activeSelf);
     }
 
     [Fact]
