@@ -58,13 +58,12 @@ public class Action2 : MonoBehaviour
         
         while (t < 1.0f)
         {
+            // t is advanced before the colour is set, so the last step applies aValue itself.
+            t += Time.deltaTime / aTime;
             // RGB is forced to white, so any tint is lost; FadeToWithColor keeps the colour.
             Color newColor = new Color(1.0f, 1.0f, 1.0f, Mathf.Lerp(alpha, aValue, t));
             obj.GetComponent<SpriteRenderer>().color = newColor;
-            // Yields before advancing t, so the loop exits without applying the final alpha; the
-            // last value set is slightly short of aValue.
             yield return null;
-            t += Time.deltaTime / aTime;
         }
     }
     
@@ -75,10 +74,10 @@ public class Action2 : MonoBehaviour
         
         while (t < 1.0f)
         {
+            t += Time.deltaTime / aTime;
             Color newColor = new Color(1.0f, 1.0f, 1.0f, Mathf.Lerp(alpha, aValue, t));
             image.color = newColor;
             yield return null;
-            t += Time.deltaTime / aTime;
         }
     }
     
@@ -89,12 +88,11 @@ public class Action2 : MonoBehaviour
         
         while (t < 1.0f)
         {
-            
+            t += Time.deltaTime / aTime;
             Color newColor = new Color(image.color.r, image.color.g, image.color.b, Mathf.Lerp(alpha, aValue, t));
             
             image.color = newColor;
             yield return null;
-            t += Time.deltaTime / aTime;
         }
     }
     
@@ -105,10 +103,10 @@ public class Action2 : MonoBehaviour
         
         while (t < 1.0f)
         {
+            t += Time.deltaTime / aTime;
             Color newColor = new Color(1.0f, 1.0f, 1.0f, Mathf.Lerp(alpha, aValue, t));
             text.color = newColor;
             yield return null;
-            t += Time.deltaTime / aTime;
         }
     }
     
@@ -119,10 +117,10 @@ public class Action2 : MonoBehaviour
         
         while (t < 1.0f)
         {
+            t += Time.deltaTime / aTime;
             Color newColor = new Color(text.color.r, text.color.g, text.color.b, Mathf.Lerp(alpha, aValue, t));
             text.color = newColor;
             yield return null;
-            t += Time.deltaTime / aTime;
         }
     }
     
@@ -152,9 +150,9 @@ public class Action2 : MonoBehaviour
         
         while (t < 1.0f)
         {
+            t += Time.deltaTime / aTime;
             obj.startColor = new Color(1.0f, 1.0f, 1.0f, Mathf.Lerp(alpha, aValue, t));
             yield return null;
-            t += Time.deltaTime / aTime;
         }
     }
 
@@ -184,7 +182,7 @@ public class Action2 : MonoBehaviour
 
     public static void RotateAgainstObject(GameObject obj, GameObject target)
     {
-        Quaternion targetRot = Quaternion.LookRotation(obj.transform.position + target.transform.position, Vector3.forward);
+        Quaternion targetRot = Quaternion.LookRotation(target.transform.position - obj.transform.position, Vector3.forward);
         targetRot.x = 0;
         targetRot.y = 0;
         obj.transform.rotation = Quaternion.Slerp(obj.transform.rotation, targetRot, Time.deltaTime * 8);
@@ -218,9 +216,9 @@ public class Action2 : MonoBehaviour
         {
             t += Time.deltaTime / duration;
 
-            // Only the jittered x is kept; y is preserved from the current position.
+            // Only the jittered x is kept; y and z are preserved from the current position.
             Vector2 shake = (Vector2)(obj.transform.localPosition + UnityEngine.Random.insideUnitSphere * shakeAmount);
-            obj.transform.localPosition = (Vector3)(new Vector2(shake.x, obj.transform.localPosition.y));
+            obj.transform.localPosition = new Vector3(shake.x, obj.transform.localPosition.y, obj.transform.localPosition.z);
             yield return null;
         }
         

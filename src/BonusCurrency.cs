@@ -177,8 +177,10 @@ public class BonusCurrency : MonoBehaviour {
 
 			likeButton.SetActive (true);
 			shareButton.SetActive (true);
+			StartCoroutine (Action2.MoveTo (fbOption.gameObject, new Vector3 (0.0f, fbOption.localPosition.y, fbOption.localPosition.z), 0.6f));
 		} else {
 			isOpenedFBOptions = false;
+			yield return StartCoroutine (Action2.MoveTo (fbOption.gameObject, new Vector3 (-400.0f, fbOption.localPosition.y, fbOption.localPosition.z), 1.0f));
 		}
 
 		yield return null;
@@ -238,9 +240,10 @@ public class BonusCurrency : MonoBehaviour {
 	}
 
 	public static void SaveCurrentTime (string key){
-		// DateTime.Now is read separately for each field, so a rollover between reads can mix two
-		// moments. The stored value is local time without a zone.
-		string time = DateTime.Now.Year + "_" + DateTime.Now.Month + "_" + DateTime.Now.Day + "_" + DateTime.Now.Hour + "_" + DateTime.Now.Minute + "_" + DateTime.Now.Second;
+		// DateTime.Now is read once, so every field comes from the same moment. The stored value
+		// is local time without a zone.
+		DateTime now = DateTime.Now;
+		string time = now.Year + "_" + now.Month + "_" + now.Day + "_" + now.Hour + "_" + now.Minute + "_" + now.Second;
 		PlayerPrefs.SetString (key, time);
 	}
 		

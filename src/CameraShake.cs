@@ -32,9 +32,9 @@ public class CameraShake : MonoBehaviour {
 		if (shakeDuration > 0) {
 			camTransform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;
 			shakeDuration -= Time.deltaTime;
-			// Drops once per frame, not per second. For example, amount 0.2 with decay 0.05 gives
-			// 0.2, 0.15, 0.1.
-			shakeAmount -= decreaseFactor;
+			// Drops once per frame, not per second, and stops at zero. For example, amount 0.2 with
+			// decay 0.05 gives 0.2, 0.15, 0.1.
+			shakeAmount = Mathf.Max(0f, shakeAmount - decreaseFactor);
 		} else if (canShake) {
 			canShake = false;
 			shakeDuration = 0f;

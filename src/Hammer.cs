@@ -597,7 +597,7 @@ public class Hammer : MonoBehaviour
             this.whackBroken.gameObject.SetActive(true);
             this.whackBroken.localPosition = this.hitPlatformTransform.parent.localPosition;
         }
-        if (GameModeManager.IsFinalMode(FinalGameMode.SHUFFLE) && this.hitPlatformTransform != null)
+        if (GameModeManager.IsFinalMode(FinalGameMode.SHUFFLE) && this.hitPlatform)
         {
             this.hitPlatformTransform.parent.parent.parent.GetComponent<SinglePlatform>().broken.gameObject.SetActive(true);
         }
@@ -631,7 +631,7 @@ public class Hammer : MonoBehaviour
         {
             PinManager.Instance.SetAllFixed();
         }
-        if (GameModeManager.IsFinalMode(FinalGameMode.SHUFFLE) && this.hitPlatformTransform != null)
+        if (GameModeManager.IsFinalMode(FinalGameMode.SHUFFLE) && this.hitPlatform)
         {
             this.hitPlatformTransform.parent.parent.parent.GetComponent<SinglePlatform>().broken.gameObject.SetActive(true);
         }

@@ -14,8 +14,7 @@ public class IStoreEvents : MonoBehaviour
 
     /// <summary>
     /// Handlers must be attached before Initialize so that OnSoomlaStoreInitialized is not missed.
-    /// The subscriptions are never removed, so a second instance of this component adds duplicate
-    /// handlers.
+    /// They are removed in OnDestroy, so the instance of a reloaded scene doesn't add duplicates.
     /// </summary>
     void Start()
     {
@@ -31,6 +30,16 @@ public class IStoreEvents : MonoBehaviour
         {
             SoomlaStore.Initialize(new IStoreCredits());
         }
+    }
+
+    void OnDestroy()
+    {
+        StoreEvents.OnSoomlaStoreInitialized -= OnSoomlaStoreInitialized;
+        StoreEvents.OnItemPurchaseStarted -= OnItemPurchaseStarted;
+        StoreEvents.OnItemPurchased -= OnItemPurchased;
+        StoreEvents.OnMarketPurchaseCancelled -= OnMarketPurchaseCancelled;
+        StoreEvents.OnUnexpectedStoreError -= OnUnexpectedStoreError;
+        StoreEvents.OnCurrencyBalanceChanged -= OnCurrencyBalanceChanged;
     }
 
     private System.Collections.IEnumerator InitStuffs()

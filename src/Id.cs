@@ -34,10 +34,14 @@ public class Id {
 	}
 
 	/// <summary>
-	/// Returns the Android id on every platform, without checking the runtime platform.
+	/// Returns the iOS id in an iOS build and the Android id otherwise.
 	/// </summary>
 	public string GetPlatformBasedId () {
+#if UNITY_IOS
+		return iOSId;
+#else
 		return androidId;
+#endif
 	}
 
 }

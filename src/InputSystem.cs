@@ -21,8 +21,8 @@ public sealed class InputSystem : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns inside the first touch, so only the first touch is considered; with no touches it
-	/// returns 0 without decaying the stored value.
+	/// Every touch is checked for the axis's control; when none is on it the stored value decays.
+	/// With no touches it returns 0 without decaying the stored value.
 	/// </summary>
 	public float GetAxis(Axis axis) {
 		foreach (Touch t in Input.touches) {
@@ -37,8 +37,6 @@ public sealed class InputSystem : MonoBehaviour {
 						return yMov;
 					}
 				}
-				yMov = Mathf.MoveTowards(yMov,0,ratio*Time.deltaTime);
-				return yMov;
 			} else if (axis == Axis.Hor) {
 				for(int i = 0;i < r_axisHor.Length ; i++) {
 					if(r_axisHor[i].Contains(t.position)) {
@@ -48,10 +46,15 @@ public sealed class InputSystem : MonoBehaviour {
 						return xMov;
 					}
 				}
-				xMov = Mathf.MoveTowards(xMov,0,ratio*Time.deltaTime);
-				return xMov;
 			}
 		}
-		return 0;
+		if (Input.touches.Length == 0)
+			return 0;
+		if (axis == Axis.Vert) {
+			yMov = Mathf.MoveTowards(yMov,0,ratio*Time.deltaTime);
+			return yMov;
+		}
+		xMov = Mathf.MoveTowards(xMov,0,ratio*Time.deltaTime);
+		return xMov;
 	}
 }

@@ -87,9 +87,12 @@ public class Navigation : MonoBehaviour
 
     public void LoadLevel(LEVEL levelNo)
     {
-        // This overload skips the isPressed guard, so repeated calls can start overlapping loads.
-        StartCoroutine(Load((int)levelNo));
-        
+        // The same isPressed guard as the string overload keeps repeated calls from overlapping.
+        if (!isPressed)
+        {
+            isPressed = true;
+            StartCoroutine(Load((int)levelNo));
+        }
     }
 
     public void RestartScene()
@@ -256,6 +259,7 @@ public class Navigation : MonoBehaviour
         BeginFade(+1);
         yield return new WaitForSeconds(fadeSpeed);
         SceneManager.LoadScene(levelNo);
+        isPressed = false;
     }
 	
 	/**************************************

@@ -352,8 +352,10 @@ public class Notification : MonoBehaviour {
 			Manager.Instance.DoResume ();
 			isOpened = false;
 			canvas.SetActive (false);
-        } else if(isOpened)
+        } else if(isOpened && !isClicked)
         {
+			// isClicked keeps a second tap from closing it again while it closes, as in Submit.
+			isClicked = true;
 			StartCoroutine(ClosingPopUp((isClosed)=>{
 				isClicked = false;
 				//funcationlity when quest rewarded

@@ -165,10 +165,9 @@ public class PurchasePage : MonoBehaviour
         // Waits for end of frame so item Start methods and the store are ready before their status
         // is read.
         yield return new WaitForEndOfFrame();
-        // Only hammers and platforms are filled here, so ballList stays empty and DeselectAll
-        // changes nothing for ball items.
         CheckPlayers(purchaseHammerHolder, hammers);
         CheckPlayers(purchasePlatformHolder, platforms);        
+        CheckPlayers(purchaseBallHolder, ballList);
     }
 
     /// <summary>

@@ -39,10 +39,9 @@ public class Stat : MonoBehaviour
 
 	public void GiveFreeRuby ()
 	{
-		// Grants only when the balance is exactly zero, and overwrites the collected total rather
-		// than adding to it.
+		// Grants only when the balance is exactly zero, and adds the grant to the collected total.
 		if (IStore.GetBalance ("vc") == 0) {
-			PlayerPrefs.SetInt (TOTAL_RUBY_COLLECTED, 2000);
+			PlayerPrefs.SetInt (TOTAL_RUBY_COLLECTED, GetRubyScore () + 2000);
 			IStore.Give ("vc", 2000);
 		}
 	}

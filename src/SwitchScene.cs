@@ -3,9 +3,9 @@ using UnityEngine;
 public class SwitchScene : MonoBehaviour
 {
     /// <summary>
-    /// Scene names are case-sensitive. Other scripts load "GamePlay".
+    /// The scene's own name, as the other scripts load it and as Navigation compares it.
     /// </summary>
-    private string sceneName = "Gameplay";
+    private string sceneName = "GamePlay";
 
     // Use this for initialization
     void Start()

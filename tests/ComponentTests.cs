@@ -43,6 +43,15 @@ public class ComponentTests
         Host.Run(0.3f);
         Assert.Equal(rest, cam.position);
 
+        // A small shake lasting longer than its decay fades out and stays at rest.
+        Vector3 local = cam.localPosition;
+        cam.GetComponent<CameraShake>().ShakeCamera(0.01f, 0.5f, 0.005f);
+        Host.Run(0.1f);
+        for (int f = 0; f < 10; f++, Host.Frame())
+        {
+            Assert.Equal(local, cam.localPosition);
+        }
+
         PinManager lane = PinManager.Instance;
         Func<bool> other = () => lane.pinList.Concat(lane.starList).Any(Under);
         for (int i = 0; i < 100 && !(lane.spikesList.Any(Under) && !other()); i++)
@@ -201,6 +210,11 @@ public class ComponentTests
         }
         Assert.Equal(0.5f, second, 2); // 0.5 a second
         Assert.True(axis(ramp, outside, InputSystem.Axis.Hor) < second);
+
+        // One finger on each control: the second touch holds the vertical axis.
+        InputSystem both = input(true);
+        Host.Touch(new Touch { position = new Vector2(100f, 100f) });
+        Assert.Equal(1f, axis(both, new Vector2(900f, 1500f), InputSystem.Axis.Vert));
     }
 
     [Fact]

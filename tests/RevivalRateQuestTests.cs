@@ -198,6 +198,9 @@ public class RevivalRateQuestTests
         Assert.Contains("PopUpTitle: \"Quest complete!\"", Harness.Command("show"));
         Assert.False(GlobalData.isInGamePlay || GlobalData.isGameOver);
         Harness.Command(close);
+        Harness.Command("back"); // a second quick tap while it closes: the reward counts up once
+        Host.Run(0.6f);
+        Assert.True(ScoreHandler.Instance.starShadow.gameObject.activeSelf);
 
         Assert.True(Harness.Until(() => ScoreHandler.Instance.star.text == "20", 3));
         Assert.Contains("soomla_balance_vc\t20", File.ReadAllText(Harness.Prefs));

@@ -77,6 +77,9 @@ public class ShopTests
         Harness.Command("click PurchasePage SelectBar BallTab");
         Assert.True(page.purchaseBallHolder.activeSelf && !page.purchasePlatformHolder.activeSelf);
         Assert.Equal(page.deselectBarColor, page.faceBar.GetComponent<Image>().color);
+        // The balls get their status and the saved ball (0 when none is saved) is selected.
+        Assert.Equal(new Color(0.4f, 0.4f, 0.4f, 1), Item("ball1").itemImage.GetComponent<Image>().color);
+        Assert.Same(Item("ball0").selectedSprite, Item("ball0").bg.sprite);
     }
 
     [Fact]
@@ -184,8 +187,10 @@ public class ShopTests
         Assert.False(IStore.IsPurchased(IStoreIDS.REMOVE_AD));
 
         Soomla.Store.SoomlaStore.BillingPays = true;
-        Harness.Command("click PurchasePage RemoveAdPressed");
+        string paid = Harness.Command("click PurchasePage RemoveAdPressed");
         Assert.Equal("All ads have been removed.", Popup());
+        // Only this scene's IStoreEvents answers; the home screen's was destroyed with its scene.
+        Assert.Single(paid.Split('\n'), line => line.Contains("Ad_Remove_Purchased"));
 
         Harness.Command("click Navigation LoadLevel GamePlay");
         Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "GamePlay" && Manager.Instance != null));
