@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The host's part (GAPS §6): registers the scenes in build order, starts with "Loading", plays the
+/// The host's part: registers the scenes in build order, starts with "Loading", plays the
 /// hammer's swing clip, and runs the typed commands of standard input until it ends.
 /// </summary>
 public static class Program

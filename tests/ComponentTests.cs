@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The reusable components (issue 9): through the game where its scenes hold them; those no scene
+/// The reusable components: through the game where its scenes hold them; those no scene
 /// holds are put on objects of the running game as a scene would hold them.
 /// </summary>
 public class ComponentTests
@@ -248,7 +248,7 @@ public class ComponentTests
         Host.Run(1f);
         Assert.NotEqual(new Vector3(3f, 4f, 5f), shaken.transform.localPosition);
         Assert.True(Harness.Until(() => atEnd.HasValue, 1.5f));
-        // Died down to the shake's centre, local (0, 0) (not so with the progress divided twice, GAPS §5).
+        // Died down to the shake's centre, local (0, 0) (not so with the progress divided twice).
         Assert.Equal(new Vector3(0f, 0f, 5f), atEnd.Value);
         Host.Run(2.1f);
         Assert.Equal(new Vector3(3f, 4f, 5f), shaken.transform.localPosition);

@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// The modes of the MODES scene, each chosen there as the player does and played on the lane, and
-/// the bonus round (issue 4).
+/// the bonus round.
 /// </summary>
 public class ModeTests
 {
@@ -221,7 +221,7 @@ public class ModeTests
     [InlineData(0, 1, FinalGameMode.TIME, "TIME")]
     public void StartFlagsPickMixOrTimeForTheFirstScreen(int playMode, int endMode, FinalGameMode expected, string caption)
     {
-        RevivalRateQuestTests.StartWith(GameModeManager.FINAL_GAME_MODE, 6, "MODE_SET", 1, GameModeManager.PLAY_MODE, playMode, GameModeManager.END_MODE, endMode);
+        RevivalRateQuestTests.StartWith(GameModeManager.FINAL_GAME_MODE, (int)FinalGameMode.COLOR, "MODE_SET", 1, GameModeManager.PLAY_MODE, playMode, GameModeManager.END_MODE, endMode);
 
         Assert.Equal(expected, GameModeManager.GetFinalMode());
         Assert.Contains("ModeName: \"" + caption + "\"", Harness.Command("show"));

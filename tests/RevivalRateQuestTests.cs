@@ -3,13 +3,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7: the revival offer at every third game over, the rate prompt and the quests.</summary>
+/// <summary>The revival offer at every third game over, the rate prompt and the quests.</summary>
 public class RevivalRateQuestTests
 {
     /// <summary>A start from saved prefs ("key value" pairs of ints), the new-update gift already taken.</summary>
     internal static void StartWith(params object[] prefs)
     {
-        string file = Path.Combine(Path.GetTempPath(), "prefs-h9-" + System.Guid.NewGuid().ToString("N") + ".txt");
+        string file = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid().ToString("N") + ".txt");
         string text = "i\tNEW_UPDATE1.0\t1\n";
         for (int i = 0; i < prefs.Length; i += 2)
         {

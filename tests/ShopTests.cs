@@ -27,7 +27,7 @@ public class ShopTests
     private static void EnterShop()
     {
         Harness.Command("click Navigation LoadLevel Purchase");
-        Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "Purchase" && PurchasePage.hammers.Count == 17));
+        Assert.True(Harness.Until(() => SceneManager.GetActiveScene().name == "Purchase" && PurchasePage.hammers.Count == GamePlayScene.HammerCount));
     }
 
     private static PlayerInfo Item(string id)

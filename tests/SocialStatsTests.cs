@@ -4,7 +4,7 @@ using TheNextFlow.UnityPlugins;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 8: sign-in, achievements, leaderboards, sharing the score and the stats page.</summary>
+/// <summary>Sign-in, achievements, leaderboards, sharing the score and the stats page.</summary>
 public class SocialStatsTests
 {
     private static int Count(string text, string part)
