@@ -15,7 +15,7 @@ public class GameModeManager : MonoBehaviour {
 		if (Instance == null) Instance = this;
 	}
 	private void Start() {
-		gameModeNames = ((GameMode[])System.Enum.GetValues(typeof(GameMode)))
+		gameModeNames = System.Enum.GetValues(typeof(GameMode))
 				.Cast<GameMode>()
 				.Select(v => v.ToString())
 				.ToList();

@@ -156,7 +156,7 @@ public class Hammer : MonoBehaviour
         RaycastHit raycastHit;
         // The shadow is placed only in the base play mode, onto the first surface within 5 units
         // below the hammer's second child.
-        if (PinManager.gPlayMode == FinalGameMode.NONE && Physics.Raycast(base.transform.GetChild(1).transform.position, -Vector3.up, out raycastHit, 5f, (int)this.layerMask))
+        if (PinManager.gPlayMode == FinalGameMode.NONE && Physics.Raycast(base.transform.GetChild(1).transform.position, -Vector3.up, out raycastHit, 5f, this.layerMask))
         {
             this.shadow.transform.localPosition = raycastHit.point;
         }
@@ -190,10 +190,9 @@ public class Hammer : MonoBehaviour
         if (info.gameObject.layer == LayerMask.NameToLayer("Pin"))
         {
             info.GetComponent<Collider>().enabled = false;
-            GameObject gameObject = info.gameObject;
             if (info.gameObject.tag == "Pin")
             {
-                Vector3 vector = gameObject.transform.position;
+                Vector3 particlePosition = info.gameObject.transform.position;
                 if (PinManager.gPlayMode == FinalGameMode.NONE)
                 {
                     // In COLOR mode only the pin whose name matches colorPin is knocked down,
@@ -201,18 +200,18 @@ public class Hammer : MonoBehaviour
                     // but still counts as a miss.
                     if (GameModeManager.GetFinalMode() == FinalGameMode.COLOR && info.gameObject.name == PinManager.Instance.colorPin.ToString())
                     {
-                        vector.y = -0.7f;
-                        LeanTween.moveY(gameObject, -UnityEngine.Random.Range(0.65f, 0.72f), 0.08f);
+                        particlePosition.y = -0.7f;
+                        LeanTween.moveY(info.gameObject, -UnityEngine.Random.Range(0.65f, 0.72f), 0.08f);
                     }
                     else if (GameModeManager.GetFinalMode() != FinalGameMode.COLOR)
                     {
-                        vector.y = -0.7f;
-                        LeanTween.moveY(gameObject, -UnityEngine.Random.Range(0.65f, 0.72f), 0.08f);
+                        particlePosition.y = -0.7f;
+                        LeanTween.moveY(info.gameObject, -UnityEngine.Random.Range(0.65f, 0.72f), 0.08f);
                     }
                 }
                 else if (PinManager.gPlayMode == FinalGameMode.MIX)
                 {
-                    vector.y = 1.7f;
+                    particlePosition.y = 1.7f;
                     LeanTween.moveLocalY(info.gameObject, info.transform.localPosition.y - 2f, 0.15f);
                 }
                 if (GameModeManager.GetFinalMode() == FinalGameMode.VANISH)
@@ -221,9 +220,9 @@ public class Hammer : MonoBehaviour
                 }
                 else if (GameModeManager.IsFinalMode(FinalGameMode.SHUFFLE))
                 {
-                    vector.y = -0.7f;
+                    particlePosition.y = -0.7f;
                     info.transform.parent.parent.GetComponent<HorizontalItemList>().PinHit();
-                    LeanTween.moveLocalY(gameObject, -UnityEngine.Random.Range(0.44f, 0.52f), 0.08f);
+                    LeanTween.moveLocalY(info.gameObject, -UnityEngine.Random.Range(0.44f, 0.52f), 0.08f);
                     QuestService.LogPinHitInShuffleData();
                 }
                 if ((GameModeManager.GetFinalMode() == FinalGameMode.COLOR) && (info.gameObject.name == PinManager.Instance.colorPin.ToString()))
@@ -234,8 +233,8 @@ public class Hammer : MonoBehaviour
                     {
                         this.hitParticle.SetActive(false);
                         this.hitParticle.SetActive(true);
-                        vector.y = -0.7f;
-                        this.hitParticle.transform.localPosition = vector;
+                        particlePosition.y = -0.7f;
+                        this.hitParticle.transform.localPosition = particlePosition;
                     }
                     SoundManager.Instance.PlaySound(SoundManager.Instance.scoreCollect);
                 }
@@ -245,8 +244,8 @@ public class Hammer : MonoBehaviour
                     {
                         this.hitParticle.SetActive(false);
                         this.hitParticle.SetActive(true);
-                        vector.y = -0.7f;
-                        this.hitParticle.transform.localPosition = vector;
+                        particlePosition.y = -0.7f;
+                        this.hitParticle.transform.localPosition = particlePosition;
                     }
                     SoundManager.Instance.PlaySound(SoundManager.Instance.scoreCollect);
                 }

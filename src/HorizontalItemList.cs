@@ -46,12 +46,12 @@ public class HorizontalItemList : MonoBehaviour {
 
         // With 4 children and a gap of 2.5, endPos is -5 and beginPos is 5. The loop span of 10
         // equals count times gap, so the spacing survives wrapping.
-        endPos = (float)(transform.childCount * 0.5f) * (-gap);
-        beginPos = (float)(transform.childCount * 0.5f) * (-gap) + (gap * transform.childCount);
+        endPos = (transform.childCount * 0.5f) * (-gap);
+        beginPos = (transform.childCount * 0.5f) * (-gap) + (gap * transform.childCount);
 
         for (int i = transform.childCount - 1; i >= 0; i--)
         {
-            float rawPos = (float)(transform.childCount * 0.5f) * (-gap) + (gap * i);
+            float rawPos = (transform.childCount * 0.5f) * (-gap) + (gap * i);
             transform.GetChild(i).transform.localPosition = new Vector3(rawPos, 0, 0);
         }
 

@@ -535,7 +535,7 @@ public class Manager : MonoBehaviour
             ScoreManager.SaveLastScore();
             Stat.SetScore();
             Stat.SetRuby();
-            IStore.Give("vc", (int) ScoreManager.starScore);
+            IStore.Give("vc", ScoreManager.starScore);
 #if UNITY_ANDROID
             if (Stat.Instance != null)
             {

@@ -29,8 +29,6 @@ public class NewUpdate : MonoBehaviour
     {
         if (Instance == null)
             Instance = this;
-        else
-            Instance = Instance;
     }
 
     void Start()

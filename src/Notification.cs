@@ -66,7 +66,7 @@ public class Notification : MonoBehaviour {
     {
         StartCoroutine(ShowingProgressBar((isShown) =>
         {
-            isShowing(isShown ? true : false);
+            isShowing(isShown);
         }));
 
         
@@ -382,7 +382,7 @@ public class Notification : MonoBehaviour {
     public void ClosePopUp(System.Action<bool> done)
     {
         StartCoroutine(ClosingPopUp((isClosed)=>{
-			done(isClosed ? true:false);
+			done(isClosed);
 		}));
     }
     #endregion

@@ -473,7 +473,7 @@ public class PinManager : MonoBehaviour {
 		// lives are not counted.
 		if (deltaTime > minTimeIntervalToActivePin && currentPins <= minPin && canProduce == true) {
 			// The integer roll is 1 to 100 inclusive and is then matched against the chance bands.
-			float rand = (float)UnityEngine.Random.Range (1, 101);
+			float rand = UnityEngine.Random.Range (1, 101);
 
 			int testAdd = 0;
 

@@ -44,9 +44,7 @@ public class ScrollRectSnap : MonoBehaviour
 		xPadding = iView.texture.width * 1.5f;
 
 		SetPadding();
-		int count = items.Length; 
-
-		distance = new float[count];
+		distance = new float[items.Length];
 
 		// Needs at least two items; spacing is taken from the first pair after SetPadding, so
 		// items are evenly spaced by xPadding.
@@ -65,7 +63,7 @@ public class ScrollRectSnap : MonoBehaviour
 	/// </summary>
 	void CreatePagination() {
 		for (int i = 0; i < count; i++) {
-			GameObject _dot = Instantiate(dot) as GameObject;
+			GameObject _dot = Instantiate(dot);
 			_dot.transform.parent = pagination.transform;
 			paginationDots.Add(_dot);
 		}
