@@ -302,10 +302,10 @@ public class Hammer : MonoBehaviour
         {
             info.GetComponent<BoxCollider>().enabled = false;
             info.transform.GetChild(0).gameObject.SetActive(false);
-            GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(PinManager.Instance.starParticle);
-            gameObject2.SetActive(true);
-            gameObject2.transform.position = info.gameObject.transform.position;
-            UnityEngine.Object.Destroy(gameObject2, 4f);
+            GameObject starParticle = UnityEngine.Object.Instantiate<GameObject>(PinManager.Instance.starParticle);
+            starParticle.SetActive(true);
+            starParticle.transform.position = info.gameObject.transform.position;
+            UnityEngine.Object.Destroy(starParticle, 4f);
             this.isHitted = true;
             this.hitBy = Hammer.HitBy.STAR;
         }
@@ -314,10 +314,10 @@ public class Hammer : MonoBehaviour
             info.GetComponent<BoxCollider>().enabled = false;
             info.transform.GetChild(0).gameObject.SetActive(false);
             SoundManager.Instance.PlaySound(SoundManager.Instance.lifeCollect);
-            GameObject gameObject3 = UnityEngine.Object.Instantiate<GameObject>(PinManager.Instance.lifeParticle);
-            gameObject3.SetActive(true);
-            gameObject3.transform.position = info.gameObject.transform.position;
-            UnityEngine.Object.Destroy(gameObject3, 2f);
+            GameObject lifeParticle = UnityEngine.Object.Instantiate<GameObject>(PinManager.Instance.lifeParticle);
+            lifeParticle.SetActive(true);
+            lifeParticle.transform.position = info.gameObject.transform.position;
+            UnityEngine.Object.Destroy(lifeParticle, 2f);
             this.isHitted = true;
             this.hitBy = Hammer.HitBy.LIFE;
         }
@@ -349,10 +349,10 @@ public class Hammer : MonoBehaviour
             info.GetComponent<BoxCollider>().enabled = false;
             info.transform.GetChild(0).gameObject.SetActive(false);
             this.gotPowerup = true;
-            GameObject gameObject4 = UnityEngine.Object.Instantiate<GameObject>(PinManager.Instance.pwParticle);
-            gameObject4.SetActive(true);
-            gameObject4.transform.position = info.gameObject.transform.position;
-            UnityEngine.Object.Destroy(gameObject4, 2f);
+            GameObject powerupParticle = UnityEngine.Object.Instantiate<GameObject>(PinManager.Instance.pwParticle);
+            powerupParticle.SetActive(true);
+            powerupParticle.transform.position = info.gameObject.transform.position;
+            UnityEngine.Object.Destroy(powerupParticle, 2f);
             SoundManager.Instance.PlaySound(SoundManager.Instance.slowdown);
         }
     }
@@ -478,20 +478,20 @@ public class Hammer : MonoBehaviour
             PinManager.Instance.relSpeed = 1f;
             // Every pooled pin, bottle and bulb is disabled and the live count is zeroed, so the
             // revived run starts on an empty board.
-            foreach (GameObject gameObject in PinManager.Instance.pinList)
+            foreach (GameObject pin in PinManager.Instance.pinList)
             {
                 PinManager.Instance.currentPins = 0;
-                gameObject.SetActive(false);
+                pin.SetActive(false);
             }
-            foreach (GameObject gameObject2 in PinManager.Instance.bottleList)
+            foreach (GameObject bottle in PinManager.Instance.bottleList)
             {
                 PinManager.Instance.currentPins = 0;
-                gameObject2.SetActive(false);
+                bottle.SetActive(false);
             }
-            foreach (GameObject gameObject3 in PinManager.Instance.bulbList)
+            foreach (GameObject bulb in PinManager.Instance.bulbList)
             {
                 PinManager.Instance.currentPins = 0;
-                gameObject3.SetActive(false);
+                bulb.SetActive(false);
             }
             // Production resumes only in this completion callback, after the pin board has dropped
             // 6 units and snapped back to the origin.
@@ -499,33 +499,33 @@ public class Hammer : MonoBehaviour
             {
                 PinManager.Instance.gameObject.transform.localPosition = new Vector3(0f, 0f, 0f);
                 PinManager.Instance.canProduce = true;
-                foreach (GameObject gameObject4 in PinManager.Instance.holeList)
+                foreach (GameObject hole in PinManager.Instance.holeList)
                 {
-                    gameObject4.SetActive(false);
-                    gameObject4.transform.GetChild(1).gameObject.SetActive(false);
+                    hole.SetActive(false);
+                    hole.transform.GetChild(1).gameObject.SetActive(false);
                 }
             });
             // Hazards and pickups are parked far off-screen as well as disabled, so a reused
             // object cannot overlap the hammer where it last stood.
-            foreach (GameObject gameObject5 in PinManager.Instance.spikesList)
+            foreach (GameObject spikes in PinManager.Instance.spikesList)
             {
-                gameObject5.transform.localPosition = new UnityEngine.Vector3(-1000f, -1000f);
-                gameObject5.SetActive(false);
+                spikes.transform.localPosition = new UnityEngine.Vector3(-1000f, -1000f);
+                spikes.SetActive(false);
             }
-            foreach (GameObject gameObject6 in PinManager.Instance.starList)
+            foreach (GameObject star in PinManager.Instance.starList)
             {
-                gameObject6.transform.localPosition = new UnityEngine.Vector3(-1000f, -1000f);
-                gameObject6.SetActive(false);
+                star.transform.localPosition = new UnityEngine.Vector3(-1000f, -1000f);
+                star.SetActive(false);
             }
-            foreach (GameObject gameObject7 in PinManager.Instance.pwList)
+            foreach (GameObject powerup in PinManager.Instance.pwList)
             {
-                gameObject7.transform.localPosition = new UnityEngine.Vector3(-1000f, -1000f);
-                gameObject7.SetActive(false);
+                powerup.transform.localPosition = new UnityEngine.Vector3(-1000f, -1000f);
+                powerup.SetActive(false);
             }
-            foreach (GameObject gameObject8 in PinManager.Instance.lifeList)
+            foreach (GameObject life in PinManager.Instance.lifeList)
             {
-                gameObject8.transform.localPosition = new UnityEngine.Vector3(-1000f, -1000f);
-                gameObject8.SetActive(false);
+                life.transform.localPosition = new UnityEngine.Vector3(-1000f, -1000f);
+                life.SetActive(false);
             }
             PinManager.Instance.lifeFound = false;
             PinManager.Instance.ResetDelayTime();
@@ -652,9 +652,9 @@ public class Hammer : MonoBehaviour
             {
                 // The swing missed everything and hit no platform, so every hole shows its broken
                 // child.
-                foreach (GameObject gameObject in PinManager.Instance.holeList)
+                foreach (GameObject hole in PinManager.Instance.holeList)
                 {
-                    gameObject.transform.GetChild(1).gameObject.SetActive(true);
+                    hole.transform.GetChild(1).gameObject.SetActive(true);
                 }
             }
         }

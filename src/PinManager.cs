@@ -475,35 +475,35 @@ public class PinManager : MonoBehaviour {
 			// The integer roll is 1 to 100 inclusive and is then matched against the chance bands.
 			float rand = UnityEngine.Random.Range (1, 101);
 
-			int testAdd = 0;
+			int tutorialBoost = 0;
 
 			// In the tutorial the roll is pushed up so pins come more often; for a pin, rand + 50
 			// falls in the 35-100 band for any roll up to 50.
 			if (GlobalData.isInTutorial) {
-				testAdd = 20;
+				tutorialBoost = 20;
 			}
 
 			// lastWasNotPin forces a pin after any other item, so two non-pin items never come in
 			// a row through the other branches.
-			if ((IsTimeNow (rand + testAdd * 2.5f, PIN_PERCENT) || lastWasNotPin) && Hammer.Instance.gotLife == false && GlobalData.isInBonusRound == false) {
+			if ((IsTimeNow (rand + tutorialBoost * 2.5f, PIN_PERCENT) || lastWasNotPin) && Hammer.Instance.gotLife == false && GlobalData.isInBonusRound == false) {
 				// A life is offered once the score is more than scoreToGetLife points past
 				// lastScore. noLife then blocks more until something else clears it.
 				if (noLife == false && ScoreManager.score > lastScore + scoreToGetLife && !GlobalData.isInTutorial) {
 					noLife = true;
-					GameObject pw = ObjectPool.Get.Object (lifePrefs, this.transform, lifeList);
-					pw.GetComponent<Rigidbody> ().mass = 1;
-					pw.GetComponent<BoxCollider> ().enabled = true;
-					pw.transform.GetChild (0).gameObject.SetActive (true);						
+					GameObject life = ObjectPool.Get.Object (lifePrefs, this.transform, lifeList);
+					life.GetComponent<Rigidbody> ().mass = 1;
+					life.GetComponent<BoxCollider> ().enabled = true;
+					life.transform.GetChild (0).gameObject.SetActive (true);						
 					
 					if (gPlayMode == FinalGameMode.CLASSIC)
-						pw.transform.position = new Vector3 (-4, 0.22f, 0.05f);
+						life.transform.position = new Vector3 (-4, 0.22f, 0.05f);
 					else {
-						if (!listObs.ContainsKey (pw))
-							listObs.Add (pw, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
-						pw.transform.position = new Vector3 (-4, -1.4f, -0.3f);
+						if (!listObs.ContainsKey (life))
+							listObs.Add (life, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
+						life.transform.position = new Vector3 (-4, -1.4f, -0.3f);
 					}
 
-					pw.SetActive (true);
+					life.SetActive (true);
 					deltaTime = 0;
 				} else {
 					lastWasNotPin = false;
@@ -528,69 +528,69 @@ public class PinManager : MonoBehaviour {
 					}
 
 					if (tempMode == GameMode.BOTTLE) {
-						GameObject pw = ObjectPool.Get.Object (bottlePref, this.transform, bottleList);
-						pw.transform.GetChild (0).gameObject.SetActive (true);
-						pw.transform.GetChild (1).gameObject.SetActive (false);
+						GameObject bottle = ObjectPool.Get.Object (bottlePref, this.transform, bottleList);
+						bottle.transform.GetChild (0).gameObject.SetActive (true);
+						bottle.transform.GetChild (1).gameObject.SetActive (false);
 
 						if (GameModeManager.GetFinalMode () != FinalGameMode.MIX)
-							pw.transform.position = new Vector3 (-4, 0.365f, 0);
+							bottle.transform.position = new Vector3 (-4, 0.365f, 0);
 						else {
-							if (!listObs.ContainsKey (pw))
-								listObs.Add (pw, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
-							pw.transform.position = new Vector3 (-4, -1.4f, -0.3f);
+							if (!listObs.ContainsKey (bottle))
+								listObs.Add (bottle, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
+							bottle.transform.position = new Vector3 (-4, -1.4f, -0.3f);
 						}
 						// Yaw and roll are reset because pooled items come back with whatever
 						// rotation they had.
-						pw.transform.localEulerAngles = new Vector3 (pw.transform.localEulerAngles.x, 0, 0);
+						bottle.transform.localEulerAngles = new Vector3 (bottle.transform.localEulerAngles.x, 0, 0);
 						// Mass 1 marks the item as not raised for AddRoundPlatform.
-						pw.GetComponent<Rigidbody> ().mass = 1;
-						pw.SetActive (true);
-						pw.GetComponent<Collider> ().enabled = true;
-						pw.layer = LayerMask.NameToLayer ("Pin");
+						bottle.GetComponent<Rigidbody> ().mass = 1;
+						bottle.SetActive (true);
+						bottle.GetComponent<Collider> ().enabled = true;
+						bottle.layer = LayerMask.NameToLayer ("Pin");
 					} else if (tempMode == GameMode.CLASSIC) {	
-						GameObject pw = null;
+						GameObject pin = null;
 
 						if (GameModeManager.GetFinalMode () == FinalGameMode.COLOR) {
 							// About half the time, and always before the first point, the pin has
 							// the target colour; otherwise its colour is random and may still
 							// match.
 							if (UnityEngine.Random.Range (0, 30) < 15 || ScoreManager.score < 1)
-								pw = ObjectPool.Get.Object (pinPrefs [(int)colorPin], this.transform, pinList);
+								pin = ObjectPool.Get.Object (pinPrefs [(int)colorPin], this.transform, pinList);
 							else
-								pw = ObjectPool.Get.Object (pinPrefs [UnityEngine.Random.Range (0, 4)], this.transform, pinList);
+								pin = ObjectPool.Get.Object (pinPrefs [UnityEngine.Random.Range (0, 4)], this.transform, pinList);
 						} else
-							pw = ObjectPool.Get.Object (prefab, this.transform, pinList);
+							pin = ObjectPool.Get.Object (prefab, this.transform, pinList);
 
 						gPlayMode = FinalGameMode.DEFAULT;
 
 						if (GameModeManager.GetFinalMode () != FinalGameMode.MIX) {
-							pw.transform.position = new Vector3 (-4, 0.12f, 0);
+							pin.transform.position = new Vector3 (-4, 0.12f, 0);
 						} else {
-							if (!listObs.ContainsKey (pw))
-								listObs.Add(pw, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
-							pw.transform.position = new Vector3(-4, -1.4f, -0.3f);
+							if (!listObs.ContainsKey (pin))
+								listObs.Add(pin, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
+							pin.transform.position = new Vector3(-4, -1.4f, -0.3f);
 						} 
-						pw.transform.localEulerAngles = new Vector3 (pw.transform.localEulerAngles.x, 0, 0);
-						pw.GetComponent<Rigidbody> ().mass = 1;
-						pw.SetActive (true);
-						pw.GetComponent<Collider> ().enabled = true;
-						pw.layer = LayerMask.NameToLayer ("Pin");
+						pin.transform.localEulerAngles = new Vector3 (pin.transform.localEulerAngles.x, 0, 0);
+						pin.GetComponent<Rigidbody> ().mass = 1;
+						pin.SetActive (true);
+						pin.GetComponent<Collider> ().enabled = true;
+						pin.layer = LayerMask.NameToLayer ("Pin");
 					} else if (tempMode == GameMode.BULB) {	
-						GameObject pw = ObjectPool.Get.Object (bulbPref, this.transform, bulbList);
-						pw.transform.GetChild (0).gameObject.SetActive (true);
-						pw.transform.GetChild (1).gameObject.SetActive (false);
+						GameObject bulb = ObjectPool.Get.Object (bulbPref, this.transform, bulbList);
+						bulb.transform.GetChild (0).gameObject.SetActive (true);
+						bulb.transform.GetChild (1).gameObject.SetActive (false);
 						if (GameModeManager.GetFinalMode () != FinalGameMode.MIX)
-							pw.transform.position = new Vector3 (-4, 0.48f, 0);
+							bulb.transform.position = new Vector3 (-4, 0.48f, 0);
 						else {
-							if (!listObs.ContainsKey (pw))
-								listObs.Add (pw, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
-							pw.transform.position = new Vector3 (-4, -1.4f, 0);
+							if (!listObs.ContainsKey (bulb))
+								listObs.Add (bulb, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
+							bulb.transform.position = new Vector3 (-4, -1.4f, 0);
 						}
-						pw.transform.localEulerAngles = new Vector3 (pw.transform.localEulerAngles.x, 0, 0);
-						pw.GetComponent<Rigidbody> ().mass = 1;
-						pw.SetActive (true);
-						pw.GetComponent<Collider> ().enabled = true;
-						pw.layer = LayerMask.NameToLayer ("Pin");
+						bulb.transform.localEulerAngles = new Vector3 (bulb.transform.localEulerAngles.x, 0, 0);
+						bulb.GetComponent<Rigidbody> ().mass = 1;
+						bulb.SetActive (true);
+						bulb.GetComponent<Collider> ().enabled = true;
+						bulb.layer = LayerMask.NameToLayer ("Pin");
 					}
 
 					// Only pins, bottles and bulbs add to currentPins, and only they take it back
@@ -598,66 +598,66 @@ public class PinManager : MonoBehaviour {
 					currentPins++;
 					deltaTime = 0;
 				}
-			} else if (IsTimeNow (rand + testAdd * 1.75f, STAR_PERCENT) || fromRevival > 0 || GlobalData.isInBonusRound) {
+			} else if (IsTimeNow (rand + tutorialBoost * 1.75f, STAR_PERCENT) || fromRevival > 0 || GlobalData.isInBonusRound) {
 				lastWasNotPin = true;
 
 				// This counts down past zero, which has the same effect as zero in the check
 				// above.
 				fromRevival--;
 				Hammer.Instance.gotLife = false;
-				GameObject pw = ObjectPool.Get.Object (starPrefs, this.transform, starList);
-				pw.transform.position = new Vector3 (-4, 0.22f, 0.05f);
-				pw.GetComponent<BoxCollider> ().enabled = true;
-				pw.transform.GetChild (0).gameObject.SetActive (true);
-				pw.GetComponent<Rigidbody> ().mass = 1;
+				GameObject star = ObjectPool.Get.Object (starPrefs, this.transform, starList);
+				star.transform.position = new Vector3 (-4, 0.22f, 0.05f);
+				star.GetComponent<BoxCollider> ().enabled = true;
+				star.transform.GetChild (0).gameObject.SetActive (true);
+				star.GetComponent<Rigidbody> ().mass = 1;
 
 				if (GameModeManager.GetFinalMode () != FinalGameMode.MIX)
-					pw.transform.position = new Vector3 (-4, 0.22f, 0.05f);
+					star.transform.position = new Vector3 (-4, 0.22f, 0.05f);
 				else {
-					if (!listObs.ContainsKey (pw))
-						listObs.Add (pw, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
-					pw.transform.position = new Vector3 (-4, -1.4f, -0.3f);
+					if (!listObs.ContainsKey (star))
+						listObs.Add (star, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
+					star.transform.position = new Vector3 (-4, -1.4f, -0.3f);
 				}
 
-				pw.SetActive (true);
+				star.SetActive (true);
 				deltaTime = 0;
-			} else if (IsTimeNow (rand + testAdd * 1.5f, TIME_PERCENT) && powerupFound == false && ScoreManager.score > 5) {
+			} else if (IsTimeNow (rand + tutorialBoost * 1.5f, TIME_PERCENT) && powerupFound == false && ScoreManager.score > 5) {
 				Invoke ("ResetPowerup", 10f);
 				lastWasNotPin = true;
 				powerupFound = true;
-				GameObject pw = ObjectPool.Get.Object (pwPrefs, this.transform, pwList);
-				pw.GetComponent<BoxCollider> ().enabled = true;
-				pw.transform.GetChild (0).gameObject.SetActive (true);
-				pw.GetComponent<Rigidbody> ().mass = 1;
+				GameObject powerup = ObjectPool.Get.Object (pwPrefs, this.transform, pwList);
+				powerup.GetComponent<BoxCollider> ().enabled = true;
+				powerup.transform.GetChild (0).gameObject.SetActive (true);
+				powerup.GetComponent<Rigidbody> ().mass = 1;
 				
 				if (GameModeManager.GetFinalMode () != FinalGameMode.MIX)
-					pw.transform.position = new Vector3 (-4, 0.22f, 0.05f);
+					powerup.transform.position = new Vector3 (-4, 0.22f, 0.05f);
 				else {
-					if (!listObs.ContainsKey (pw))
-						listObs.Add (pw, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
-					pw.transform.position = new Vector3 (-4, -1.4f, -0.3f);
+					if (!listObs.ContainsKey (powerup))
+						listObs.Add (powerup, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
+					powerup.transform.position = new Vector3 (-4, -1.4f, -0.3f);
 				}
 				
-				pw.SetActive (true);
+				powerup.SetActive (true);
 				deltaTime = 0;
 			} else if (IsTimeNow (rand, BOMB_PERCENT)) {
 				lastWasNotPin = true;
-				GameObject pw = ObjectPool.Get.Object (spikesPref, this.transform, spikesList);
-				pw.transform.position = new Vector3 (-4, 0.094f, -0.45f);
-				pw.GetComponent<Rigidbody> ().mass = 1;
-				pw.GetComponent<BoxCollider> ().enabled = true;
-				pw.transform.GetChild (0).gameObject.SetActive (true);
+				GameObject spikes = ObjectPool.Get.Object (spikesPref, this.transform, spikesList);
+				spikes.transform.position = new Vector3 (-4, 0.094f, -0.45f);
+				spikes.GetComponent<Rigidbody> ().mass = 1;
+				spikes.GetComponent<BoxCollider> ().enabled = true;
+				spikes.transform.GetChild (0).gameObject.SetActive (true);
 
 				if (GameModeManager.GetFinalMode () != FinalGameMode.MIX)
-					pw.transform.position = new Vector3 (-4, 0.094f, -0.45f);
+					spikes.transform.position = new Vector3 (-4, 0.094f, -0.45f);
 				else {
-					if (!listObs.ContainsKey (pw))
-						listObs.Add (pw, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
-					pw.transform.position = new Vector3 (-4, -1.4f, -0.3f);
-					pw.transform.GetChild (0).localPosition = new Vector3 (0, 0, 0);
+					if (!listObs.ContainsKey (spikes))
+						listObs.Add (spikes, ObjectPool.Get.Object (holePrefs, this.transform, holeList));
+					spikes.transform.position = new Vector3 (-4, -1.4f, -0.3f);
+					spikes.transform.GetChild (0).localPosition = new Vector3 (0, 0, 0);
 				}
 				
-				pw.SetActive (true);
+				spikes.SetActive (true);
 				deltaTime = 0;
 			}
 
