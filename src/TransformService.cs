@@ -30,7 +30,7 @@ public class TransformService : MonoBehaviour {
 	private float randomStart;
 	private float magnitude;
 	private float shakingSpeed;
-	private float deltaTime;
+	private float progress;
 
 	private Action<bool> isDone;
 
@@ -52,11 +52,11 @@ public class TransformService : MonoBehaviour {
 	/// per frame. A zero duration makes the step infinite, and the tween ends on the next frame.
 	/// </summary>
 	private void Update(){
-		if (deltaTime <= 1) {
-			deltaTime += Time.deltaTime / duration;
+		if (progress <= 1) {
+			progress += Time.deltaTime / duration;
 			Run ();
 		} else {
-			deltaTime = 0;
+			progress = 0;
 			// The callback runs before the shake's snap-back tween is added, so the callback sees
 			// the shaken position.
 			if (isDone != null)
@@ -103,15 +103,15 @@ public class TransformService : MonoBehaviour {
 	}
 
 	private void Move(){
-		t.localPosition = Vector3.Lerp (startPosition, targetPosition, deltaTime);
+		t.localPosition = Vector3.Lerp (startPosition, targetPosition, progress);
 	}
 
 	private void MoveRect() {
-		rt.localPosition = Vector3.Lerp (startPosition, targetPosition, deltaTime);
+		rt.localPosition = Vector3.Lerp (startPosition, targetPosition, progress);
 	}
 
 	private void Rotate(){
-		t.localRotation = Quaternion.Slerp (startRotation, targetRotation, deltaTime);
+		t.localRotation = Quaternion.Slerp (startRotation, targetRotation, progress);
 	}
 
 	/// <summary>
@@ -122,66 +122,62 @@ public class TransformService : MonoBehaviour {
 	private void Fade(){
 
 		if(spriteRenderer != null) {
-			spriteRenderer.color = new Color (startColor.r, startColor.g, startColor.b, Mathf.Lerp (startColor.a, alpha, deltaTime));
+			spriteRenderer.color = new Color (startColor.r, startColor.g, startColor.b, Mathf.Lerp (startColor.a, alpha, progress));
 
 			return;
 		}
 			
 		if(_particleSystem != null){
-			_particleSystem.startColor = new Color (startColor.r, startColor.g, startColor.b, Mathf.Lerp (startColor.a, alpha, deltaTime));
+			_particleSystem.startColor = new Color (startColor.r, startColor.g, startColor.b, Mathf.Lerp (startColor.a, alpha, progress));
 
 			return;
 		}
 
 		if(text != null) {
-			text.color = new Color (startColor.r, startColor.g, startColor.b, Mathf.Lerp (startColor.a, alpha, deltaTime));
+			text.color = new Color (startColor.r, startColor.g, startColor.b, Mathf.Lerp (startColor.a, alpha, progress));
 
 			return;
 		}
 
 		if (image != null) {
-			image.color = new Color (startColor.r, startColor.g, startColor.b, Mathf.Lerp (startColor.a, alpha, deltaTime));
+			image.color = new Color (startColor.r, startColor.g, startColor.b, Mathf.Lerp (startColor.a, alpha, progress));
 
 			return;
 		}
 	}
 		
 	private void Zoom(){
-		t.localScale = Vector3.Lerp (startLocalScale, targetLocalScale, deltaTime);
+		t.localScale = Vector3.Lerp (startLocalScale, targetLocalScale, progress);
 	}
 
 	private void ChangeColor(){
 
 		if(spriteRenderer != null) {
-			spriteRenderer.color = Color.Lerp (startColor, targetColor, deltaTime);
+			spriteRenderer.color = Color.Lerp (startColor, targetColor, progress);
 			return;
 		}
 
 		if(_particleSystem != null){
-			_particleSystem.startColor = Color.Lerp (startColor, targetColor, deltaTime);
+			_particleSystem.startColor = Color.Lerp (startColor, targetColor, progress);
 			return;
 		}
 
 		if(text != null) {
-			text.color = Color.Lerp (startColor, targetColor, deltaTime);
+			text.color = Color.Lerp (startColor, targetColor, progress);
 			return;
 		}
 
 		if (image != null) {
-			image.color = Color.Lerp (startColor, targetColor, deltaTime);
+			image.color = Color.Lerp (startColor, targetColor, progress);
 			return;
 		}
 	}
 
-	/// <summary>
-	/// deltaTime is already the 0..1 progress, so it is used as it is.
-	/// </summary>
 	private void Shake(){
 
-		float progress = deltaTime; // 0 -> 1
-		// progress2 stays at 1 while progress is at most 0.5, then falls linearly to 0 at progress
+		// damper stays at 1 while progress is at most 0.5, then falls linearly to 0 at progress
 		// 1. At progress 0.75, 2*0.75-1 = 0.5, so the amplitude is 0.5.
-		float progress2 = 1 - Mathf.Clamp( 2*progress - 1, 0, 1); // 1 -> 0 -> 1
+		float damper = 1 - Mathf.Clamp( 2*progress - 1, 0, 1); // 1 -> 1 -> 0
 
 		// The random offset up to ±1000 makes each shake sample a different stretch of the noise
 		// field.
@@ -189,15 +185,15 @@ public class TransformService : MonoBehaviour {
 
 		// The noise is remapped from 0..1 to -1..1. X and Y read different axes of the field so
 		// that they move independently.
-		float noise = Util.Noise.GetNoise(x, 0.0, 0.0) * 2.0f - 1.0f;
-		float noise2 = Util.Noise.GetNoise(0.0, x, 0.0) * 2.0f - 1.0f;
+		float noiseX = Util.Noise.GetNoise(x, 0.0, 0.0) * 2.0f - 1.0f;
+		float noiseY = Util.Noise.GetNoise(0.0, x, 0.0) * 2.0f - 1.0f;
 
-		noise *= magnitude * progress2;
-		noise2 *= magnitude * progress2;
+		noiseX *= magnitude * damper;
+		noiseY *= magnitude * damper;
 
 		// The shake is centred on local (0,0), not on the original x and y. Only z is kept from
 		// originalPosition.
-		t.localPosition = Vector3.Lerp (t.localPosition, new Vector3 (noise, noise2, originalPosition.z), deltaTime);
+		t.localPosition = Vector3.Lerp (t.localPosition, new Vector3 (noiseX, noiseY, originalPosition.z), progress);
 	}
 
 	public static void Move(Transform t, Vector3 position, float duration, Action<bool> isDone = null){
