@@ -182,7 +182,7 @@ public class IStoreEvents : MonoBehaviour
         );
     }
 
-    private void OnCurrencyBalanceChanged(VirtualCurrency vc, int i, int i1)
+    private void OnCurrencyBalanceChanged(VirtualCurrency vc, int balance, int amountAdded)
     {
     }
 }

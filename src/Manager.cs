@@ -258,7 +258,7 @@ public class Manager : MonoBehaviour
         {
             if (GameModeManager.IsFinalMode(FinalGameMode.SHUFFLE))
             {
-                PlayerPrefs.SetInt("modePrefab", 7);
+                PlayerPrefs.SetInt("modePrefab", (int)FinalGameMode.SHUFFLE);
                 GameModeManager.SetFinalGameMode(FinalGameMode.DEFAULT);
             }
             PinManager.Instance.SetModeSpeed();
@@ -339,7 +339,7 @@ public class Manager : MonoBehaviour
         gameOver -= OnGameOver;
         StoreEvents.OnCurrencyBalanceChanged -= OnCurrencyBalanceChanged;
     }
-    private void OnCurrencyBalanceChanged(VirtualCurrency vc, int amount, int am)
+    private void OnCurrencyBalanceChanged(VirtualCurrency vc, int balance, int amountAdded)
     {
         if (ScoreManager.Instance.UIRubyScore != null)
         {
@@ -509,7 +509,7 @@ public class Manager : MonoBehaviour
             if (GlobalData.isInBonusRound)
             {
                 GlobalData.isInBonusRound = false;
-                if (PlayerPrefs.GetInt("modePrefab") == 7)
+                if (PlayerPrefs.GetInt("modePrefab") == (int)FinalGameMode.SHUFFLE)
                 {
                     GameModeManager.SetFinalGameMode((FinalGameMode)PlayerPrefs.GetInt("modePrefab"));
                     PlayerPrefs.SetInt("modePrefab", 0);
@@ -517,7 +517,7 @@ public class Manager : MonoBehaviour
                 Navigation.Instance.LoadLevel("GamePlay");
                 return;
             }
-            bool isBackFromTutorial = GlobalData.isInTutorial;
+            bool wasInTutorial = GlobalData.isInTutorial;
             if (GlobalData.backFromTutorial)
                 GlobalData.isInTutorial = true;
             else
@@ -554,7 +554,7 @@ public class Manager : MonoBehaviour
             }
 #endif
             GlobalData.isGameOver = true;
-            if (!isBackFromTutorial)
+            if (!wasInTutorial)
             {
                 if (!RateApp.isNeedToShow && !AdService.IS_IN_REVIVAL && !fbScoreShare  && !showPeriodicRevival)
                 {

@@ -146,9 +146,9 @@ public class PlayerPurchaseManager : MonoBehaviour
     /// Invoke at the time vc( bonus virtual currency ) balance changes
     /// </summary>
     /// <param name="vc">Vc.</param>
-    /// <param name="amount">Amount.</param>
-    /// <param name="am">Am.</param>
-    private void OnCurrencyBalanceChanged(VirtualCurrency vc, int amount, int am)
+    /// <param name="balance">New balance.</param>
+    /// <param name="amountAdded">Amount added.</param>
+    private void OnCurrencyBalanceChanged(VirtualCurrency vc, int balance, int amountAdded)
     {
         if (BonusCurrency.Instance)
         {
