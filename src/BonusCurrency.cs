@@ -155,11 +155,11 @@ public class BonusCurrency : MonoBehaviour {
 
 	private void DisableButton(GameObject button) {
 		if(button) {
-			Transform image = button.transform.Find ("Image");
-			if (image) {
-				Image im = image.gameObject.GetComponent <Image> ();
-				// The image is found once into im, but its colour is read through a second Find.
-				im.color = Colors.Alpha (button.transform.Find ("Image").gameObject.GetComponent <Image> ().color, 100f);
+			Transform imageTransform = button.transform.Find ("Image");
+			if (imageTransform) {
+				Image image = imageTransform.gameObject.GetComponent <Image> ();
+				// The image is found once into image, but its colour is read through a second Find.
+				image.color = Colors.Alpha (button.transform.Find ("Image").gameObject.GetComponent <Image> ().color, 100f);
 			}
 		}
 	}
@@ -234,9 +234,9 @@ public class BonusCurrency : MonoBehaviour {
 	/// throws.
 	/// </summary>
 	private static DateTime GetTime (string timeString) {
-		string[] everything = timeString.Split ('_');
+		string[] parts = timeString.Split ('_');
 
-		return new DateTime (int.Parse (everything [0]), int.Parse (everything [1]), int.Parse (everything [2]), int.Parse (everything [3]), int.Parse (everything [4]), int.Parse (everything [5]));
+		return new DateTime (int.Parse (parts [0]), int.Parse (parts [1]), int.Parse (parts [2]), int.Parse (parts [3]), int.Parse (parts [4]), int.Parse (parts [5]));
 	}
 
 	public static void SaveCurrentTime (string key){

@@ -42,10 +42,10 @@ public class CameraShake : MonoBehaviour {
 		}
 	}
 
-	public void ShakeCamera(float amount, float delay,float decay) {
+	public void ShakeCamera(float amount, float duration,float decay) {
 		canShake = true;
 		originalPos = camTransform.localPosition;
-		shakeDuration = delay;
+		shakeDuration = duration;
 		shakeAmount = amount;
 		decreaseFactor = decay;
 	}

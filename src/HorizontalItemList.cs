@@ -28,7 +28,7 @@ public class HorizontalItemList : MonoBehaviour {
     public bool canProduce;
 
     List<Transform> objList = new List<Transform>();
-    List<int> randomCharacterUniquelist = new List<int>();
+    List<int> ownedPlatformIndexes = new List<int>();
 
     // Use this for initialization
     void Start () {
@@ -81,20 +81,20 @@ public class HorizontalItemList : MonoBehaviour {
     /// </summary>
     public void ChangePlatform()
     {
-        randomCharacterUniquelist.Clear();
+        ownedPlatformIndexes.Clear();
 
         for (int i = 0; i < PlayerPurchaseManager.Instance.purchasableItems.Length; i++)
         {
             if (IStore.IsPurchased(PlayerPurchaseManager.Instance.purchasableItems[i].name) && PlayerPurchaseManager.Instance.purchasableItems[i].name.Contains("platform"))
             {
-                randomCharacterUniquelist.Add(PlayerPurchaseManager.Instance.purchasableItems[i].GetComponent<PlayerInfo>().index);
+                ownedPlatformIndexes.Add(PlayerPurchaseManager.Instance.purchasableItems[i].GetComponent<PlayerInfo>().index);
             }
         }
 
         for (int i = 0; i < objList.Count; i++)
         {
-            int ind = UnityEngine.Random.Range(0, randomCharacterUniquelist.Count);
-            objList[i].GetComponent<SinglePlatform>().ChangePlatform(randomCharacterUniquelist[ind]);
+            int ind = UnityEngine.Random.Range(0, ownedPlatformIndexes.Count);
+            objList[i].GetComponent<SinglePlatform>().ChangePlatform(ownedPlatformIndexes[ind]);
         }
     }
 

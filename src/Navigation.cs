@@ -229,12 +229,12 @@ public class Navigation : MonoBehaviour
     /// </summary>
     public IEnumerator FadeInOut(float delay = 0.8f)
     {
-        float temp = fadeSpeed;
+        float savedFadeSpeed = fadeSpeed;
         fadeDir = +1;
         yield return new WaitForSeconds(delay);
         fadeDir = -1;
         yield return new WaitForSeconds(delay);
-        fadeSpeed = temp;
+        fadeSpeed = savedFadeSpeed;
     }
 
     public void FadeIO(float delay = 0.8f)

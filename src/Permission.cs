@@ -103,11 +103,11 @@ public class Permission : MonoBehaviour
 			SocialService.Instance.Share(Localize.Instance.GetTextValue(Localize.GetMemberName (()=>Messages.shared_title)), Localize.Instance.GetTextValue(Localize.GetMemberName(()=>Messages.download_this_amazing_game)));
 		}
 		else{
-			string a = Localize.Instance.GetTextValue(Localize.GetMemberName (()=>Messages.just_managed_a_score));
+			string message = Localize.Instance.GetTextValue(Localize.GetMemberName (()=>Messages.just_managed_a_score));
 			// Assumes the localized text contains "100" as the score placeholder; if it is absent,
 			// IndexOf returns -1 and Replace100 throws.
-			a = Replace100(a, a.IndexOf ("100"), 3, Stat.GetBestScore ());
-			SocialService.Instance.Share (Localize.Instance.GetTextValue(Localize.GetMemberName (()=>Messages.shared_title)), a);
+			message = Replace100(message, message.IndexOf ("100"), 3, Stat.GetBestScore ());
+			SocialService.Instance.Share (Localize.Instance.GetTextValue(Localize.GetMemberName (()=>Messages.shared_title)), message);
 		}
 	}
 }

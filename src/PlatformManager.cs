@@ -93,10 +93,10 @@ public class PlatformManager : MonoBehaviour
         // Parks the old prime one slot behind the current last platform, then rotates the list so
         // the next platform becomes prime.
         platforms[0].transform.localPosition = platforms[platforms.Count - 1].transform.localPosition + new Vector3(-1.2f, 0, 2);
-        HorizontalItemList pm = platforms[0];
-        pm.ResetDir();
+        HorizontalItemList oldPrime = platforms[0];
+        oldPrime.ResetDir();
         platforms.RemoveAt(0);
-        platforms.Add(pm);
+        platforms.Add(oldPrime);
 
         platforms[0].isPrime = true;
         platforms[0].canProduce = true;

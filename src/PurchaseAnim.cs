@@ -123,8 +123,8 @@ public class PurchaseAnim : MonoBehaviour {
         {
             yield return null;
         }
-        int amountToGive = amount > 25 ? (amount / 25) : 1;
-        int i = amountToGive;
+        int amountToTake = amount > 25 ? (amount / 25) : 1;
+        int i = amountToTake;
         if (main != null)
         {
             main.gameObject.SetActive(false);
@@ -135,13 +135,13 @@ public class PurchaseAnim : MonoBehaviour {
         }
         while (i <= amount)
         {
-            lastBalance -= amountToGive;
+            lastBalance -= amountToTake;
             if (shadow != null)
             {
                 shadow.text = "" + lastBalance;
             }
             yield return Wait.SP_04;
-            i += amountToGive;
+            i += amountToTake;
         }
         if (main != null)
         {
@@ -155,7 +155,7 @@ public class PurchaseAnim : MonoBehaviour {
         {
             if (shadow != null)
             {
-                shadow.text = "" + (lastBalance - (amount - i + amountToGive));
+                shadow.text = "" + (lastBalance - (amount - i + amountToTake));
             }
         }
     }
@@ -184,17 +184,17 @@ public class PurchaseAnim : MonoBehaviour {
     /// </summary>
     private IEnumerator Take(int amount)
     {
-        int amountToGive = amount > 25 ? (amount / 25) : 1;
-        int i = amountToGive;
+        int amountToTake = amount > 25 ? (amount / 25) : 1;
+        int i = amountToTake;
         while (i <= amount)
         {
-            IStore.Take("vc", amountToGive);
+            IStore.Take("vc", amountToTake);
             yield return Wait.SP_04;
-            i += amountToGive;
+            i += amountToTake;
         }
         if (i > amount)
         {
-            IStore.Take("vc", amount - i + amountToGive);
+            IStore.Take("vc", amount - i + amountToTake);
         }
     }
 }

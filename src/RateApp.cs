@@ -11,15 +11,15 @@ public class RateApp : MonoBehaviour
     public static bool isNeedToShow;
 
     /// <summary>
-    /// Offers a rating at y = RateCount*30+30 games played in the current mode, so 30, then 60,
+    /// Offers a rating at gamesNeeded = RateCount*30+30 games played in the current mode, so 30, then 60,
     /// then 90. Nothing is offered once REVIEW_KEY holds a nonzero value.
     /// </summary>
     public static bool CheckForReviewApp()
     {
         if (PlayerPrefs.GetInt(REVIEW_KEY) == 0 )
         {
-            int y = PlayerPrefs.GetInt("RateCount") * rateInterval + rateInterval;
-            if (PlayerPrefs.GetInt(Stat.GAME_PLAYED + Stat.GetCurrentGameMode()) >= y)
+            int gamesNeeded = PlayerPrefs.GetInt("RateCount") * rateInterval + rateInterval;
+            if (PlayerPrefs.GetInt(Stat.GAME_PLAYED + Stat.GetCurrentGameMode()) >= gamesNeeded)
             {
                 // Raised before showing, so the next offer waits for the next multiple of
                 // rateInterval.

@@ -107,10 +107,10 @@ public class ScoreManager : MonoBehaviour {
             UIRubyScore.text = string.Empty + IStore.GetBalance("vc");
     }
 
-    IEnumerator PingPongAnimation(GameObject go, float offset = 0.2f, float delay = 0.1f)
+    IEnumerator PingPongAnimation(GameObject go, float offset = 0.2f, float duration = 0.1f)
     {
-        yield return StartCoroutine(Action2.ZoomTo(go, new Vector3(1f + offset, 1f + offset, 1f), delay));
-        StartCoroutine(Action2.ZoomTo(go, Vector3.one, delay));
+        yield return StartCoroutine(Action2.ZoomTo(go, new Vector3(1f + offset, 1f + offset, 1f), duration));
+        StartCoroutine(Action2.ZoomTo(go, Vector3.one, duration));
     }
 
     private void DisablePercentage()
@@ -188,7 +188,7 @@ public class ScoreManager : MonoBehaviour {
         PushNotificationService.PushNotificationHandler.Instance.SetPlayerExpertise(score);
 
         Stat.SetLastScore(score);
-        // A tie does not count as a new best. isHighScore is only ever set here, never cleared.
+        // A tie does not count as a new best. isHighScore is only set here; Manager.Start clears it.
         if (score > highScore)
         {
             PlayerPrefs.SetInt("key_hs"+ Stat.GetCurrentGameMode(), score);

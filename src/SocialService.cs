@@ -216,7 +216,7 @@ public class SocialService : MonoBehaviour
         // A fresh install has no key, so GetInt returns 0 and a sign-in is attempted. After an
         // explicit logout or a failed sign-in, the value is 1 and this is skipped.
         if (IsAlreadyLoggedIn()) {
-            Login(delegate (bool b) {
+            Login(delegate (bool success) {
             });
         }
     }
