@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The 'PurchastPage' class responsible for player (hammers, platforms, ball) purchase page instance and
+/// The 'PurchasePage' class responsible for player (hammers, platforms, ball) purchase page instance and
 /// class's role is to select and de select items, scroll from left to right S
 /// </summary>
 public class PurchasePage : MonoBehaviour
@@ -21,7 +21,7 @@ public class PurchasePage : MonoBehaviour
     public static List<GameObject> platforms = new List<GameObject>();
 
     /// <summary>
-    /// platform (red, yellow, blue) lists without support from another class ItemInfo list 
+    /// ball (red, yellow, blue) lists without support from another class ItemInfo list 
     /// </summary>
     public static List<GameObject> ballList = new List<GameObject>();
 
